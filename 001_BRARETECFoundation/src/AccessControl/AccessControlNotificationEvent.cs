@@ -1,0 +1,10 @@
+namespace BRARETEC.Foundation.AccessControl
+{
+    public enum AccessControlNotificationEvent
+    {
+        UserCreated,
+        UserRemoved,
+        UserUpdated,
+        UserPasswordChanged
+    }
+}

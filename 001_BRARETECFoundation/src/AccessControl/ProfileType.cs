@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.AccessControl
+{
+    public enum ProfileType
+    {
+        Normal,
+        SecurityLevel
+    }
+}

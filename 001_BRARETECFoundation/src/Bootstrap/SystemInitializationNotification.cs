@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.Bootstrap
+{
+    public enum SystemInitializationNotification
+    {
+        StartingInitialization,
+        InitializingService,
+        FinishingInitialization
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.Business
+{
+    public enum CustomerCommissionsType
+    {
+        Percentage,
+        FixedRent
+    }
+}

@@ -1,0 +1,12 @@
+namespace BRARETEC.Foundation.CloudSynch
+{
+    public enum CloudCommunicationEvent
+    {
+        StatisticsUploading,
+        MediaDownloading,
+        PackageExporting,
+        CloudSynch,
+        ContentRightsActivation,
+        SoftwareUpdate
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRARETEC.Foundation.CloudSynch
+{
+    public enum CloudCommunicationEventResult
+    {
+        Unknown,
+        Success,
+        Failure,
+        Information
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRARETEC.Foundation.CloudSynch
+{
+    public enum CloudSynchCommunicationStatus
+    {
+        Success,
+        CommunicationError,
+        NoInternetConnection,
+        CloudServicesError
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.CloudSynch
+{
+    public enum MachineRegistrationOptions
+    {
+        RegisterNewLocation,
+        RegisterWithCurrentLocation,
+        RegisterWithSelectedLocation
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRARETEC.Foundation.CloudSynch
+{
+    public enum MachineSetupStatus
+    {
+        Success,
+        UserNotAuthenticated,
+        UserNotAuthorized,
+        InvalidMachineCredentials
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRARETEC.Foundation.ContentRights
+{
+    public enum CloseToExpirationCause
+    {
+        Undefined,
+        Date,
+        Plays,
+        Activations,
+        PlaysAndActivations
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.ContentRights
+{
+    /// <summary>
+    /// Time-based package, which adds no fields to the base.
+    /// </summary>
+    public class CommercialPackageTimeContentRightsServiceInfo : CommercialPackageContentRightsServiceBaseInfo
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.ContentRights
+{
+    public enum EmergencyMode
+    {
+        ManuallyActivated,
+        AutomaticallyActivated
+    }
+}

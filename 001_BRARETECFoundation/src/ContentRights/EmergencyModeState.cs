@@ -1,0 +1,10 @@
+namespace BRARETEC.Foundation.ContentRights
+{
+    public enum EmergencyModeState
+    {
+        Unknown,
+        Inactive,
+        Active,
+        Expired
+    }
+}

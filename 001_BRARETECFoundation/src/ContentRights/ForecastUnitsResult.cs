@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.ContentRights
+{
+    public enum ForecastUnitsResult
+    {
+        Valid,
+        UnreliableStatistics,
+        PackageIsInactive,
+    }
+}

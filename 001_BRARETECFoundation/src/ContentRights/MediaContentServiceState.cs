@@ -1,0 +1,12 @@
+namespace BRARETEC.Foundation.ContentRights
+{
+    public enum MediaContentServiceState
+    {
+        Active,
+        GraceTime,
+        Expired,
+        Unknown,
+        Inactive,
+        Suspended
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.Core
+{
+    public enum CatalogGrouped
+    {
+        Album,
+        Song
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.Core
+{
+    public enum KeyPadSpeed 
+    {
+        Low = 1,
+        Medium = 2,
+        High = 3,
+    }
+}

@@ -1,0 +1,12 @@
+namespace BRARETEC.Foundation.Core
+{
+    public enum PCCore
+    {
+        GeneralInformation,
+        Processors,
+        MotherBoard,
+        RAM,
+        StorageDevices,
+        VideoDevices
+    }
+}

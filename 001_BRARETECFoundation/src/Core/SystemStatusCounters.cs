@@ -1,0 +1,12 @@
+namespace BRARETEC.Foundation.Core
+{
+    public enum SystemStatusCounters
+    {
+        Money,
+        CollectedMoney,
+        ClientCommission,
+        MusicalExecutions,
+        InsertedContent,
+        Coins
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.Culture
+{
+    public enum KeyboardLayout
+    {
+        QWERTY,
+        AZERTY
+    }
+}

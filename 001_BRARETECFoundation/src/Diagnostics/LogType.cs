@@ -1,0 +1,11 @@
+namespace BRARETEC.Foundation.Diagnostics
+{
+    public enum LogType
+    {
+        BRARETECCoreNative,
+        BRARETECInstallerBuilder,
+        BRARETECPlayerNative,
+        BRARETECPlayerServices,
+        BRARETECServices
+    }
+}

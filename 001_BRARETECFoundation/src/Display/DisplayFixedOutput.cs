@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.Display
+{
+    public enum DisplayFixedOutput
+    {
+        Default,
+        Stretch,
+        Center
+    }
+}

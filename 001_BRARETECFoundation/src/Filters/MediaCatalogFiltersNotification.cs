@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.Filters
+{
+    public enum MediaCatalogFiltersNotification
+    {
+        FiltersUpdated,
+        FiltersRemoved,
+        FiltersApplied
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.Funds
+{
+    public enum ClientCommissionType
+    {
+        Percentage,
+        FixedRent
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.Funds
+{
+    public enum RegisterFundsCollectionNotificationType
+    {
+        Success,
+        Error
+    }
+}

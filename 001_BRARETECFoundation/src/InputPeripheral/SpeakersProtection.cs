@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.InputPeripheral
+{
+    public enum SpeakersProtection
+    {
+        LimitedByHardware,
+        Unrestricted
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.Media
+{
+    public enum ContentFilterType
+    {
+        ByGenre,
+        ByArtist,
+        Unknown = 255,
+    }
+}

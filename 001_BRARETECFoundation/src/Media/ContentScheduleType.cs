@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.Media
+{
+    public enum ContentScheduleType
+    {
+        ByWeek,
+        ByPeriod,
+        Unknown = 255
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRARETEC.Foundation.Media
+{
+    public enum MediaAlbumStatus : int
+    {
+        Unknown = 0,
+        Active = 1,
+        Inactive = 2,
+        Completed = 3
+    }
+}

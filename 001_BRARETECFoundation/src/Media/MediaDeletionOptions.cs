@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.Media
+{
+    public enum MediaDeletionOptions
+    {
+        None,
+        OnlyFromCache,
+        NotThrowIfNotFoundInCache
+    }
+}

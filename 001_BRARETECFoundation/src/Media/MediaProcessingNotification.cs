@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.Media
+{
+    public enum MediaProcessingNotification
+    {
+        ProcessStarted,
+        ProcesssFinished,
+        ProcessingItem
+    }
+}

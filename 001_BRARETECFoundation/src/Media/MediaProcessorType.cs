@@ -1,0 +1,11 @@
+namespace BRARETEC.Foundation.Media
+{
+    public enum MediaProcessorType
+    {
+        Undefined,
+        MarkPreferedMediaTitles,
+        DeleteMediaTiles,
+        ImportMediaTitles,
+        SetPlayListMediaTitles
+    }
+}

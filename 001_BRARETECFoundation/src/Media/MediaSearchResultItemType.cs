@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.Media
+{
+    public enum MediaSearchResultItemType
+    {
+        MediaTitle,
+        MediaAlbum
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRARETEC.Foundation.Media
+{
+    public enum MediaTitlePreferred
+    {
+        Normal,
+        Permanent,
+        Temporal,
+        Downloaded
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.MediaCatalog
+{
+    public enum ExpressCatalogExitMode
+    {
+        OnSongSelection,
+        OnZeroCredits,
+        OnResetPressed
+    }
+}

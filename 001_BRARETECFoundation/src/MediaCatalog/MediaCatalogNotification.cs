@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.MediaCatalog
+{
+    public enum MediaCatalogNotification
+    {
+        RequestCatalogRegeneration,
+        CatalogRegenerated,
+    }
+}

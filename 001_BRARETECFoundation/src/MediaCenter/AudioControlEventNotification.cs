@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.MediaCenter
+{
+    public enum AudioControlEventNotification
+    {
+        RequestAudioControl,
+        CancelRequestAudioControl
+    }
+}

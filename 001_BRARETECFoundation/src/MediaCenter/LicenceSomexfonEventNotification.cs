@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.MediaCenter
+{
+    public enum LicenceSomexfonEventNotification
+    {
+        RequestLicenceSomexfon,
+        CancelRequestLicenceSomexfon
+    }
+}

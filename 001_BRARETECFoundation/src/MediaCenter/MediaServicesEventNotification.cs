@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.MediaCenter
+{
+    public enum MediaServicesEventNotification
+    {
+        RequestMediaServices,
+        CancelRequestMediaServices
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRARETEC.Foundation.MediaPlayer
+{
+    public enum FreePlayNotification
+    {
+        FreePlayModeChanged
+    }
+}

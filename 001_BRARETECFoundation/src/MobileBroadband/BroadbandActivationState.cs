@@ -1,0 +1,11 @@
+namespace BRARETEC.Foundation.MobileBroadband
+{
+    public enum BroadbandActivationState
+    {
+        NONE,
+        ACTIVATED,
+        ACTIVATING,
+        DEACTIVATED,
+        DEACTIVATING
+    }
+}

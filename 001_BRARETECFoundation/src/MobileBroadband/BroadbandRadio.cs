@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.MobileBroadband
+{
+    public enum BroadbandRadio
+    {
+        OFF,
+        ON
+    }
+}

@@ -1,0 +1,13 @@
+namespace BRARETEC.Foundation.MobileBroadband
+{
+    public enum BroadbandRegisterState
+    {
+        NONE,
+        DEREGISTERED,
+        SEARCHING,
+        HOME,
+        ROAMING,
+        PARTNER,
+        DENIED
+    }
+}

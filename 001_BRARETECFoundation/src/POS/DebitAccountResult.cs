@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.POS
+{
+    public enum DebitAccountResult
+    {
+        Succeeded,
+        InvalidPricelevelsConfigurationError
+    }
+}

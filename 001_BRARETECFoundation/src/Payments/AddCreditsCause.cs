@@ -1,0 +1,12 @@
+namespace BRARETEC.Foundation.Payments
+{
+    public enum AddCreditsCause
+    {
+        Paid,
+        Service,
+        VirtualMoneyCredits,
+        RemoteControl,
+        CreditsCleared,
+        CreditsExpired
+    }
+}

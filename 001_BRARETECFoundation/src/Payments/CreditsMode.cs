@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.Payments
+{
+    public enum CreditsMode
+    {
+        Normal,
+        Accumulative
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRARETEC.Foundation.Payments
+{
+    public enum PricingLevelsValidationResultCode
+    {
+        Ok,
+        PricingLevelError,
+        PricingLevelOneError,
+        AmountOfMoneyError
+    }
+}

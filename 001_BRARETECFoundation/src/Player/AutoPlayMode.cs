@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.Player
+{
+    public enum AutoPlayMode
+    {
+        PlayRandom,
+        PlayListsRandom,
+        PlayListsSequence
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRARETEC.Foundation.Player
+{
+    public enum PlayMediaTransactionResult
+    {
+        None,
+        SuccessEnqueued,
+        NotEnoughCredits,
+        NotAuthorizedForPlayBack,
+        RepetitionsControlApplied
+    }
+}

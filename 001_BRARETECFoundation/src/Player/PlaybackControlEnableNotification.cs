@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.Player
+{
+    public enum PlaybackControlEnableNotification
+    {
+        Enable,
+        Disable
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRARETEC.Foundation.Player
+{
+    public enum PlaybackControlEvent
+    {
+        VolumeChanged,
+        MediaCancelled,
+        AllMediaCancelled,
+        MuteApplied,
+    }
+}

@@ -1,0 +1,15 @@
+namespace BRARETEC.Foundation.Player
+{
+    public enum TabID
+    {
+        Audio,
+        Video,
+        Karaoke,
+        Artist,
+        NewMedia,
+        TopTen,
+        Search,
+        PlayList,
+        Genre
+    }
+}

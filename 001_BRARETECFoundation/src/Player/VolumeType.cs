@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.Player
+{
+    public enum VolumeType
+    {
+        CurrentVolume = 0,
+        MinVolume = 1,
+        MaxVolume = 2,
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.Reports
+{
+    public enum AccountType
+    {
+        Credit = 0,
+        Debit = 1,
+        None = 2
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRARETEC.Foundation.Reports
+{
+    public enum ReportsEventsResult
+    {
+        InvalidDatesRange,
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.Search
+{
+    public enum DisplayResultsMode
+    {
+        AsAlbums,
+        AsTitlesList
+    }
+}

@@ -1,0 +1,13 @@
+namespace BRARETEC.Foundation.SharedCashier
+{
+    public enum ConsumptionSessionCloseMode
+    {
+        None,
+        Timeout,
+        BalanceConverted,
+        NotEnoughBalance,
+        ClosedBySharedCashier,
+        ClosedByUser,
+        ClosedBySystem
+    }
+}

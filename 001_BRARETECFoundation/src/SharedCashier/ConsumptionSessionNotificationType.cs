@@ -1,0 +1,10 @@
+namespace BRARETEC.Foundation.SharedCashier
+{
+    public enum ConsumptionSessionNotificationType
+    {
+        SessionOpened,
+        SessionClosed,
+        CreditsConsumed,
+        BalanceConverted
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.SharedCashier
+{
+    public enum CreditsConsumptionMode 
+    {
+        Full,
+        OnDemand
+    }
+}

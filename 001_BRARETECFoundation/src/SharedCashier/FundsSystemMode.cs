@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.SharedCashier
+{
+    public enum FundsSystemMode
+    {
+        Classic,
+        JukeboxCodes,
+        Hybrid
+    }
+}

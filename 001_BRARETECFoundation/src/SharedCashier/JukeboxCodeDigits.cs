@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.SharedCashier
+{
+    public enum JukeboxCodeDigits
+    {
+        Three,
+        Four
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRARETEC.Foundation.SharedCashier
+{
+    public enum PointOfSaleMode
+    {
+        Prepaid,
+        PostPaid,
+        SameScreenPresentation,
+        DifferentScreenPresentation
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.SoftwareUpdate
+{
+    public enum PackageCategory
+    {
+        Optional,
+        Mandatory
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRARETEC.Foundation.SoftwareUpdate
+{
+    public enum PackageEventType
+    {
+        Downloaded,
+        Installed,
+        FailInstallation,
+        Backup,
+        Rollback
+    }
+}

@@ -1,0 +1,14 @@
+namespace BRARETEC.Foundation.SoftwareUpdate
+{
+    public enum PackageStatus
+    {
+        Initialized,
+        Downloading,
+        Ready,
+        Installing,
+        Installed,
+        Failed,
+        Approved,
+        Incompatible
+    }
+}

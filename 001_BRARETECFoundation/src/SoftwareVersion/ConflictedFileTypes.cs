@@ -1,0 +1,9 @@
+namespace BRARETEC.Foundation.SoftwareVersion
+{
+    public enum ConflictedFileTypes
+    {
+        Ok,
+        SizeConflict,
+        VersionConflict
+    }
+}

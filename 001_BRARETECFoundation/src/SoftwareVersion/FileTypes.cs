@@ -1,0 +1,8 @@
+namespace BRARETEC.Foundation.SoftwareVersion
+{
+    public enum FileTypes
+    {
+        Internal,
+        External
+    }
+}

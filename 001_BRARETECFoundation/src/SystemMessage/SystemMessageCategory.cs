@@ -1,0 +1,10 @@
+namespace BRARETEC.Foundation.SystemMessage
+{
+    public enum SystemMessageCategory
+    {
+        Critical,
+        Error,
+        Warning,
+        Information
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRARETEC.Foundation.SystemMessage
+{
+    public enum SystemMessageFunction
+    {
+        None,
+        Add,
+        Remove,
+        RemoveAll
+    }
+}

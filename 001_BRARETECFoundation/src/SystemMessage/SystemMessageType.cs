@@ -1,0 +1,19 @@
+namespace BRARETEC.Foundation.SystemMessage
+{
+    /// <summary>
+    /// None is zero, so an unset type names no message.
+    /// </summary>
+    public enum SystemMessageType
+    {
+        None,
+        RepositoryInconsistent,
+        NotEnoughDiskSpace,
+        ContentServices,
+        Database,
+        LogErrors,
+        ForceToDeleteTitles,
+        ACSServices,
+        PriceLevels,
+        EmptyCatalog
+    }
+}

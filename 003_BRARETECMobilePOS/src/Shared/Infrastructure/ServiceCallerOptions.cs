@@ -1,0 +1,17 @@
+using Newtonsoft.Json;
+using RestSharp;
+using BRARETEC.Mobile.POS.Model.Authentication;
+using BRARETEC.Mobile.POS.Model.Shared;
+
+namespace BRARETEC.Mobile.POS.Shared.Infrastructure
+{
+    /// <summary>
+    /// Bit flags: values may be combined, for example 0x0003 to both expect and include the token.
+    /// </summary>
+    public enum ServiceCallerOptions
+    {
+        None = 0x0000,
+        ExpectAuthenticationToken = 0x0001,
+        IncludeAuthenticationToken = 0x0002
+    }
+}
