@@ -1,5 +1,4 @@
 using BRARETEC.Foundation.Media;
-using BRARETEC.Foundation.Models;
 using System;
 using System.Runtime.Serialization;
 

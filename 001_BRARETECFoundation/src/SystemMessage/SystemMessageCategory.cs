@@ -5,6 +5,11 @@ namespace BRARETEC.Foundation.SystemMessage
         Critical,
         Error,
         Warning,
-        Information
+        Information,
+        Emergency,
+        LifeAlert,
+        Service,
+        // Not zero: the empty message (a new SystemMessageInfo) must not read as None.
+        None
     }
 }

@@ -14,6 +14,12 @@ namespace BRARETEC.Foundation.SystemMessage
         ForceToDeleteTitles,
         ACSServices,
         PriceLevels,
-        EmptyCatalog
+        EmptyCatalog,
+        Notification,
+        Alert,
+        Lockdown,
+        CashAccount,
+        WebService,
+        WelcomeMessage
     }
 }

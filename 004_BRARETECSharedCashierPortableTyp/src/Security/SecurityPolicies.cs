@@ -20,6 +20,7 @@ namespace BRARETEC.SharedCashier.PortableTypes.Security
         /// <summary>
         /// Adding a right needs the next free bit, 0x200.
         /// </summary>
-        SharedCashier = 0x100
+        SharedCashier = 0x100,
+        ACCESS_ALL = 0x1FF
     }
 }
