@@ -241,9 +241,8 @@ namespace BRARETEC.Mobile.POS.Behaviors
 
 		private void ExecuteCommand ( AlertCommandOption result)
 		{			
-			// Result is tested with HasFlag, so one entry can answer several options. The first
-			// matching entry in Commands wins, so their order matters.
-			var command = Commands.Cast<AlertCommand>().FirstOrDefault(c => c.Result.HasFlag(result));
+			// The first entry in Commands whose Result is the answer wins.
+			var command = Commands.Cast<AlertCommand>().FirstOrDefault(c => c.Result == result);
 			if (command != null && command.Command!= null )
 			{
 				ExecuteCommand(command.Command, command.CommandParameter);

@@ -11,6 +11,10 @@ namespace BRARETEC.Mobile.POS.Core
 		NotAuthenticated,
 		AuthenticationFailed,
 		Authenticated,
-		Discarded
+		Discarded,
+		/// <summary>
+		/// The active device was invalidated and is being checked again.
+		/// </summary>
+		Unknown
 	}
 }

@@ -17,8 +17,8 @@ namespace BRARETEC.Mobile.POS.Infrastructure
 	    /// Return a string that represents the format requested with the data
 	    /// </summary>
 	    /// <param name="format">Format</param>
-	    /// <param name="value">Data</param>
-	    string StringFormat(string format, object value);
+	    /// <param name="values">Data, spread over {0}, {1}, and so on</param>
+	    string StringFormat(string format, params object[] values);
 
 		/// <summary>
 		/// Return a string that represents the format requested with the data for currency format

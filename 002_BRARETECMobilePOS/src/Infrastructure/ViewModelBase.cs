@@ -14,7 +14,7 @@ namespace BRARETEC.Mobile.POS.Infrastructure
     /// Logger, NavigationService, EventAggregator and AttributeService are assigned from outside
     /// and must be set before the members that use them run.
     /// </summary>
-    public class ViewModelBase : IViewModel
+    public class ViewModelBase : IViewModel, INotifyPropertyChanged
     {
         public ViewModelBase() {
             BackCommand = new DelegateCommand<object>(OnBack);

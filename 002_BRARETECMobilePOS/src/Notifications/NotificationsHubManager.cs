@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using BRARETEC.Mobile.POS.Core;
-using BRARETEC.Foundation.Http;
-using BRARETEC.Foundation.Threading;
 using System;
 using BRARETEC.SharedCashier.PortableTypes.Events;
 using Microsoft.AspNet.SignalR.Client;
 using Microsoft.Practices.Prism.PubSubEvents;
-using BRARETEC.Mobile.POS.Services.Discovery;
 using BRARETEC.Foundation;
 using BRARETEC.SharedCashier.PortableTypes;
 using BRARETEC.Mobile.POS.Services.Contracts;

@@ -1,5 +1,4 @@
 using BRARETEC.Foundation;
-using BRARETEC.Foundation.Http;
 using BRARETEC.Foundation.SystemMessage;
 using BRARETEC.Mobile.POS.Core;
 using BRARETEC.Mobile.POS.Services.Contracts;

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using BRARETEC.Mobile.POS.Services.Contracts;
 using BRARETEC.SharedCashier.PortableTypes;
-using BRARETEC.Mobile.POS.Services.WCF;
 using BRARETEC.Mobile.POS.Core;
-using BRARETEC.Mobile.POS.Bridge;
 
 namespace BRARETEC.Mobile.POS.Services
 {

@@ -50,7 +50,7 @@ namespace BRARETEC.Mobile.POS.Services
                 SingularPlaceName = DefaultPlaceName, 
                 AreaIcon = "BAR",
                 Ordinal = 1,
-                Accounts = m_accounts.Where(x => x.Type == AccountType.PAYPOSTERIOR).ToList(),
+                Accounts = m_accounts.Where(x => x.Type == AccountType.PostPay).ToList(),
                 PlaceCount =  m_accounts.Count
             };
 
@@ -62,7 +62,7 @@ namespace BRARETEC.Mobile.POS.Services
             // Prefix 1000 marks prepaid and 2000 post-pay; the code adds 50 to 149 plus
             // rand.Next(ordinal). With ordinal 0 or 1 that last term is always 0, so codes can
             // repeat across accounts.
-            int accountCode = (accountType == AccountType.PREPAY ? 1000 : 2000) + rand.Next(100) + 50 + rand.Next(ordinal);
+            int accountCode = (accountType == AccountType.PrePay ? 1000 : 2000) + rand.Next(100) + 50 + rand.Next(ordinal);
             AccountInfo account = new AccountInfo()
             {
                 Id = Guid.NewGuid(),
@@ -107,8 +107,8 @@ namespace BRARETEC.Mobile.POS.Services
         private List<AccountInfo> BuildPostPayAccounts()
         {
             List<AccountInfo> accountList = new List<AccountInfo>();
-            List<AccountInfo> prepayAccounts = BuildAccounts(AccountState.OPEN, AccountType.PAYPOSTERIOR, AccountPermanency.PERMANENT, 30, AccountState.OPEN, DefaultAreaName, DefaultPlaceName);
-            List<AccountInfo> closedAccounts = BuildAccounts(AccountState.CLOSED, AccountType.PAYPOSTERIOR, AccountPermanency.PERMANENT, 10, AccountState.CLOSED, DefaultAreaName, DefaultPlaceName);
+            List<AccountInfo> prepayAccounts = BuildAccounts(AccountState.Open, AccountType.PostPay, AccountPermanency.Permanent, 30, AccountState.Open, DefaultAreaName, DefaultPlaceName);
+            List<AccountInfo> closedAccounts = BuildAccounts(AccountState.Closed, AccountType.PostPay, AccountPermanency.Permanent, 10, AccountState.Closed, DefaultAreaName, DefaultPlaceName);
             accountList.AddRange(prepayAccounts);
             accountList.AddRange(closedAccounts);
             return accountList;
@@ -117,8 +117,8 @@ namespace BRARETEC.Mobile.POS.Services
         private List<AccountInfo> BuildPrepaidAccounts()
         {
             List<AccountInfo> accountList = new List<AccountInfo>();
-            List<AccountInfo> prepayAccounts = BuildAccounts(AccountState.OPEN, AccountType.PREPAY, AccountPermanency.PERMANENT, 30, AccountState.OPEN, DefaultAreaName, DefaultPlaceName);
-            List<AccountInfo> closedAccounts = BuildAccounts(AccountState.CLOSED, AccountType.PREPAY, AccountPermanency.PERMANENT, 10, AccountState.CLOSED, DefaultAreaName, DefaultPlaceName);
+            List<AccountInfo> prepayAccounts = BuildAccounts(AccountState.Open, AccountType.PrePay, AccountPermanency.Permanent, 30, AccountState.Open, DefaultAreaName, DefaultPlaceName);
+            List<AccountInfo> closedAccounts = BuildAccounts(AccountState.Closed, AccountType.PrePay, AccountPermanency.Permanent, 10, AccountState.Closed, DefaultAreaName, DefaultPlaceName);
             accountList.AddRange(prepayAccounts);
             accountList.AddRange(closedAccounts);
             return accountList;
@@ -127,7 +127,7 @@ namespace BRARETEC.Mobile.POS.Services
         public Task<AccountInfo> NewTemporalDebitAccount(JukeboxDevice device, string customerId, string password, decimal money)
         {
             // Sala (area), Posicion (place) es generico
-            AccountInfo accountInfo = BuildAccountInfo(0, AccountType.PREPAY, AccountPermanency.PERMANENT, money, AccountState.OPEN, DefaultAreaName, DefaultPlaceName);
+            AccountInfo accountInfo = BuildAccountInfo(0, AccountType.PrePay, AccountPermanency.Permanent, money, AccountState.Open, DefaultAreaName, DefaultPlaceName);
 
             return Task.FromResult(accountInfo);
         }
@@ -136,12 +136,12 @@ namespace BRARETEC.Mobile.POS.Services
         {
             // Returns the matching prepaid account without changing its balance, or null if none
             // match. SingleOrDefault throws if two prepaid accounts share the code.
-            return Task.FromResult(m_accounts.Where(x => x.Code == code && x.Type == AccountType.PREPAY).SingleOrDefault());
+            return Task.FromResult(m_accounts.Where(x => x.Code == code && x.Type == AccountType.PrePay).SingleOrDefault());
         }
 
         public Task<AccountInfo> NewCreditAccount(JukeboxDevice device, Guid id, string alias, string subAlias, string customerId, string password, decimal creditLimit)
         {
-            AccountInfo accountInfo = BuildAccountInfo(0, AccountType.PAYPOSTERIOR, AccountPermanency.PERMANENT, 0, AccountState.OPEN,  DefaultAreaName, DefaultPlaceName);
+            AccountInfo accountInfo = BuildAccountInfo(0, AccountType.PostPay, AccountPermanency.Permanent, 0, AccountState.Open,  DefaultAreaName, DefaultPlaceName);
             accountInfo.Id = id;
             accountInfo.Alias = alias;
             accountInfo.SubAlias = subAlias;
@@ -161,7 +161,7 @@ namespace BRARETEC.Mobile.POS.Services
                 paidAccount.Balance = 0;
                 if (closeAccount)
                 {
-                    paidAccount.State = AccountState.CLOSED;
+                    paidAccount.State = AccountState.Closed;
                 }
             }
 

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using BRARETEC.Mobile.POS.Services.Contracts;
 using BRARETEC.Mobile.POS.Core;
 using BRARETEC.SharedCashier.PortableTypes.Security;
-using BRARETEC.Mobile.POS.Bridge;
 
 namespace BRARETEC.Mobile.POS.Services
 {

@@ -64,7 +64,7 @@ namespace BRARETEC.Mobile.POS.Services
         public Task<PointOfSaleMode> GetPointOfSaleMode(JukeboxDevice device)
         {
             // Bartender-controlled mode is fixed, so only that flow can be tried offline.
-            return Task.FromResult(PointOfSaleMode.ACCOUNT_CONTROL_BY_BARTENDER);
+            return Task.FromResult(PointOfSaleMode.Mixed);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using BRARETEC.Mobile.POS.Core;
 using BRARETEC.Mobile.POS.Services.Contracts;
-using BRARETEC.Foundation.Models;
 using BRARETEC.SharedCashier.PortableTypes;
 
 namespace BRARETEC.Mobile.POS.Services

@@ -4,7 +4,6 @@ using BRARETEC.Mobile.POS.Core;
 using BRARETEC.Mobile.POS.Services.Contracts;
 using BRARETEC.SharedCashier.PortableTypes;
 using BRARETEC.SharedCashier.PortableTypes.Security;
-using BRARETEC.Foundation.Device;
 using BRARETEC.Mobile.POS.Exceptions;
 
 namespace BRARETEC.Mobile.POS.Services

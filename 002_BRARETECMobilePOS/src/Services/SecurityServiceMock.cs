@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using BRARETEC.Mobile.POS.Core;
 using BRARETEC.Mobile.POS.Services.Contracts;
-using BRARETEC.Foundation.Models;
 
 namespace BRARETEC.Mobile.POS.Services
 {

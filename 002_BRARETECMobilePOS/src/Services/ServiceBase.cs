@@ -56,7 +56,7 @@ namespace BRARETEC.Mobile.POS.Services
                         // attempt uses the None mode set above.
                         encounteredModes = await ServiceLocator.Resolve<IDeviceDiscoveryService>().DiscoverDevices(DiscoverMode.OnlyCoreSerial);
                     }
-                    if (encounteredModes.HasFlag(DiscoverResult.Authenticated) || encounteredModes.HasFlag(DiscoverResult.None))
+                    if (encounteredModes.HasFlag(DiscoverResult.Authenticated) || encounteredModes == DiscoverResult.None)
                     {
                         return await asynchCallback();
                     }

@@ -52,7 +52,7 @@ namespace BRARETEC.Mobile.POS.Startup
         /// </summary>
         public void UpdateDependencies(TypeDependencies typeDependencies)
         {
-            if (typeDependencies == TypeDependencies.Production)
+            if (typeDependencies == TypeDependencies.Real)
             {
                 // The resolved authentication service is used as a marker: if it is already the
                 // production type, re-registering is skipped.

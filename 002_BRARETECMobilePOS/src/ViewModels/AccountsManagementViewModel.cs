@@ -346,7 +346,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                     // This runs without the busy indicator, so activation does not block the page.
                     await this.LoadAccountsWithProblems(this.DeviceDiscoveryService.ActiveDevice);
 
-                }, showIsBusyIndicator: false);
+                }, setProcessingFlag: false);
             }
         }
         #endregion
@@ -461,16 +461,16 @@ namespace BRARETEC.Mobile.POS.ViewModels
                 switch (m_currentPospaidAccount.State)
                 {
                     // Disputed accounts take no action on selection.
-                    case AccountState.Disputed:
+                    case AccountState.Closed:
                         return;
 
-                    case AccountState.NotAssigned:
+                    case AccountState.Available:
                         this.IsConfirmingPostPaidAccountCreation = true;
                         return;
 
                     // OutOfRange is the state given to a newly created account (see
                     // OnPostpaidAccountCreation), so this is the menu for an open account.
-                    case AccountState.OutOfRange:
+                    case AccountState.Open:
                         // The menu is rebuilt on every selection, so the View/Hide code label
                         // matches the account's current code visibility.
                         this.OptionsPostpaidAccountAvailable = BuildAvailablePostpaidAccountsMenu(m_currentPospaidAccount);
@@ -479,7 +479,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
 
                     // Only OnHold falls through to the closure confirmation below; every other
                     // case returns before it.
-                    case AccountState.OnHold:
+                    case AccountState.NotPaid:
                         break;
 
                     default:
@@ -620,7 +620,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
 
                                                       switch (accountInfo.Type)
                                                       {
-                                                          case AccountType.Credit:
+                                                          case AccountType.PostPay:
 
                                                               //Post Paid account
                                                               OnPostpaidAccountCreation(args, accountInfo);
@@ -648,7 +648,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
 
             account.Id = accountInfo.Id;
             // OutOfRange is the state that makes selection offer the pay/close menu.
-            account.State = AccountState.OutOfRange; //// Default state for created account.
+            account.State = AccountState.Open; //// Default state for created account.
             account.Code = accountInfo.Code;
             account.Balance = accountInfo.Balance;
             account.CustomerId = accountInfo.CustomerId;
@@ -682,7 +682,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                                                   {
                                                       switch (args.AccountInfo.Type)
                                                       {
-                                                          case AccountType.Credit:
+                                                          case AccountType.PostPay:
                                                               AccountInfoModel accountPostPaid = GetPostpaidAccountFromCache(args.AccountInfo.Id);
 
                                                               if (accountPostPaid != null)
@@ -711,7 +711,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                                               {
                                                   if (args.CoreSerial == this.DeviceDiscoveryService.ActiveDevice.CoreSerial)
                                                   {
-                                                      if (args.AccountInfo.Type == AccountType.Credit)
+                                                      if (args.AccountInfo.Type == AccountType.PostPay)
                                                       {
                                                           AccountInfoModel accountPostPaid = GetPostpaidAccountFromCache(args.AccountInfo.Id);
 
@@ -742,7 +742,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                                                   {
                                                       switch (args.AccountInfo.Type)
                                                       {
-                                                          case AccountType.Credit:
+                                                          case AccountType.PostPay:
                                                               AccountInfoModel accountPostPaid = GetPostpaidAccountFromCache(args.AccountInfo.Id);
 
                                                               if (accountPostPaid != null)
@@ -751,7 +751,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                                                                   // zero balance, no code or customer, and an empty
                                                                   // Id. Later lookups by Id cannot find it, so virtual
                                                                   // creation matches it by alias.
-                                                                  accountPostPaid.State = AccountState.NotAssigned;
+                                                                  accountPostPaid.State = AccountState.Available;
                                                                   accountPostPaid.Balance = 0;
                                                                   accountPostPaid.Code = string.Empty;
                                                                   accountPostPaid.CustomerId = string.Empty;
@@ -777,7 +777,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                                               {
                                                   if (args.CoreSerial == this.DeviceDiscoveryService.ActiveDevice.CoreSerial)
                                                   {
-                                                      if (args.AccountInfo.Type == AccountType.Credit)
+                                                      if (args.AccountInfo.Type == AccountType.PostPay)
                                                       {
                                                           AccountInfoModel accountPostPaid = GetPostpaidAccountFromCache(args.AccountInfo.Id);
 
@@ -808,7 +808,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                         var activeDevice = DeviceDiscoveryService.ActiveDevice;
 
                         //// Account Setup Changed => Reload Account Setup: Venue Areas/Card Types/Accounts
-                        if ((args.ChangedParameters & ConfigurationParameter.AccountSetup) == ConfigurationParameter.AccountSetup)
+                        if ((args.ChangedParameters & ConfigurationParameter.VenueAreas) == ConfigurationParameter.VenueAreas)
                         {
                             // Accounts are rebuilt from the cashier, so any code reveal or
                             // highlight in progress is lost.
@@ -831,7 +831,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                                         {
                                             switch (args.AccountInfo.Type)
                                             {
-                                                case AccountType.Credit:
+                                                case AccountType.PostPay:
                                                     // This is matched by alias because unassigned
                                                     // accounts carry Guid.Empty, which is the state left
                                                     // by OnAccountClosedEvent.
@@ -998,7 +998,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
 
             // The consumption report is added only when the active device authorizes
             // ReportOperational.
-            if (this.DeviceDiscoveryService.ActiveDevice.AuthorizedPolicies.HasFlag(SecurityPolicies.ReportOperational))
+            if (this.DeviceDiscoveryService.ActiveDevice.AuthorizedPolicies.HasFlag(SecurityPolicies.AccountConsumptionDetails))
             {
                 accountsMenu.Add(new ContextMenuItemModel() { DisplayText = Strings.PospaidAccount_DetailsConsumption, Item = accountInfoModel, ItemCommand = this.ConsumerReportPostpaidAccountCommand });
             }

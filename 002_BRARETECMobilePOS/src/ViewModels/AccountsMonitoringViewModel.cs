@@ -175,7 +175,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                                 var device = DeviceDiscoveryService.ActiveDevice;
                                 // A reload happens only when the Configurations flag is set. Other
                                 // configuration changes leave the list as it is.
-                                if (args.ChangedParameters.HasFlag(ConfigurationParameter.Configurations))
+                                if (args.ChangedParameters.HasFlag(ConfigurationParameter.VenueAreas))
                                 {
                                     await LoadAccountsWithProblems(device);
                                 }

@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using BRARETEC.Mobile.POS.Models;
 using BRARETEC.Mobile.POS.Core;
 using BRARETEC.Mobile.POS.Infrastructure;
-using BRARETEC.Mobile.POS.Utilities;
 using BRARETEC.SharedCashier.PortableTypes;
 
 namespace BRARETEC.Mobile.POS.ViewModels

@@ -281,7 +281,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
 
         private async Task LoadPrepaidAccounts(JukeboxDevice currentDevice)
         {
-            var prepaidAccounts = await AccountService.QueryAccounts(currentDevice, AccountState.Open, false, AccountType.Debit);
+            var prepaidAccounts = await AccountService.QueryAccounts(currentDevice, AccountState.Open, false, AccountType.PrePay);
 
             // The old collection's handler comes off before the property is replaced and goes onto
             // the new one after. Otherwise the replaced collection keeps a reference to this view
@@ -414,7 +414,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
 
                     switch (accountInfo.Type)
                     {
-                        case AccountType.Debit:
+                        case AccountType.PrePay:
                             OnPrepaidAccountCreation(args, accountInfo);
                             break;
 
@@ -475,7 +475,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                 {
                     switch (args.AccountInfo.Type)
                     {
-                        case AccountType.Debit:
+                        case AccountType.PrePay:
                             var account = GetPrepaidAccountFromCache(args.AccountInfo.Id);
                             if (account != null)
                             {
@@ -502,7 +502,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
         {
             HandleExternalEventsCall(() =>
             {
-                if ((args.CoreSerial == DeviceDiscoveryService.ActiveDevice.CoreSerial) && (args.AccountInfo.Type == AccountType.Debit))
+                if ((args.CoreSerial == DeviceDiscoveryService.ActiveDevice.CoreSerial) && (args.AccountInfo.Type == AccountType.PrePay))
                 {
                     var account = GetPrepaidAccountFromCache(args.AccountInfo.Id);
                     if (account != null)
@@ -525,7 +525,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
 
                     switch (accountInfo.Type)
                     {
-                        case AccountType.Debit:
+                        case AccountType.PrePay:
                             var account = GetPrepaidAccountFromCache(args.AccountInfo.Id);
                             if (account != null)
                             {
@@ -555,7 +555,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                         // Only a change to the predefined prices triggers a reload, and only of
                         // the prices and deposit menu. Other configuration flags, including the
                         // show-codes setting, are not reapplied until the next full load.
-                        if (args.ChangedParameters.HasFlag(ConfigurationParameter.PrepaidPredefinedPrices))
+                        if (args.ChangedParameters.HasFlag(ConfigurationParameter.PredefinedPrices))
                         {
                             await LoadPredefinedPrices(currentDevice);
                         }

@@ -196,7 +196,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
         {
             // The range becomes the first navigation argument; SalesReportByCashierViewModel reads
             // it back from args[0].
-            await NavigationService.NavigateTo(reportOptionModel.Option, reportDateRange);
+            await NavigationService.NavigateTo((Type)reportOptionModel.Option, reportDateRange);
         }
 
         private void LoadReportsMenu()
@@ -204,16 +204,16 @@ namespace BRARETEC.Mobile.POS.ViewModels
             var reportOptions = new List<ReportOptionModel>();
             // HasFlag tests a bit in the policy flags. Both consolidated and detailed reports need
             // ViewAllReports.
-            if (DeviceDiscoveryService.ActiveDevice.AuthorizedPolicies.HasFlag(SecurityPolicies.ViewAllReports))
+            if (DeviceDiscoveryService.ActiveDevice.AuthorizedPolicies.HasFlag(SecurityPolicies.AccountsReportsByCashier))
                 reportOptions.Add(new ReportOptionModel(typeof(SalesReportByCashierViewModel), Reports.ConsolidatedSalesByCashier, Strings.ReportsConsolidatedSalesByCashierDescription, "Report"));
 
-            if (DeviceDiscoveryService.ActiveDevice.AuthorizedPolicies.HasFlag(SecurityPolicies.ViewAllReports))
+            if (DeviceDiscoveryService.ActiveDevice.AuthorizedPolicies.HasFlag(SecurityPolicies.AccountsReportsByCashier))
                 reportOptions.Add(new ReportOptionModel(typeof(DetailedSalesReportByCashierViewModel), Reports.DetailedSalesByCashier, Strings.ReportsDetailedSalesByCashierDescription, "Report"));
 
             // The current-cashier report is offered with either policy. A device with neither gets
             // an empty menu rather than null.
-            if (DeviceDiscoveryService.ActiveDevice.AuthorizedPolicies.HasFlag(SecurityPolicies.ViewAllReports) ||
-                DeviceDiscoveryService.ActiveDevice.AuthorizedPolicies.HasFlag(SecurityPolicies.ViewSelfReport))
+            if (DeviceDiscoveryService.ActiveDevice.AuthorizedPolicies.HasFlag(SecurityPolicies.AccountsReportsByCashier) ||
+                DeviceDiscoveryService.ActiveDevice.AuthorizedPolicies.HasFlag(SecurityPolicies.AccountsReportsBySalesAgent))
                 reportOptions.Add(new ReportOptionModel(typeof(SalesReportByCurrentCashierViewModel), Reports.SalesByCurrentCashier, Strings.ReportsSalesByCurrentCashierDescription, "Report"));
 
             ReportOptionModels = reportOptions;

@@ -9,15 +9,12 @@ using BRARETEC.Mobile.POS.Services.Contracts;
 using BRARETEC.SharedCashier.PortableTypes;
 using BRARETEC.Mobile.POS.Models;
 using BRARETEC.SharedCashier.PortableTypes.Security;
-using BRARETEC.SharedCashier.PortableTypes.Values;
 using BRARETEC.SharedCashier.PortableTypes.Events;
-using BRARETEC.SharedCashier.Utilities;
 using System.ComponentModel;
 using BRARETEC.Foundation.SystemMessage;
 using System.Threading.Tasks;
 using BRARETEC.Mobile.POS.Controls;
 using BRARETEC.Mobile.POS.SystemMessages;
-using BRARETEC.Foundation.Assemblies;
 
 namespace BRARETEC.Mobile.POS.ViewModels 
 {
@@ -187,7 +184,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
 
             SecurityPolicies authorizedPolicies = DeviceDiscoveryService.ActiveDevice.AuthorizedPolicies;
 
-            if ((authorizedPolicies.HasFlag(SecurityPolicies.ScreenAccountsOperation)))
+            if ((authorizedPolicies.HasFlag(SecurityPolicies.AccountsManagement)))
             {
                 switch (pointOfSaleMode)
                 {
@@ -224,19 +221,19 @@ namespace BRARETEC.Mobile.POS.ViewModels
                 }
             }
 
-            if (authorizedPolicies.HasFlag(SecurityPolicies.ScreenAccountsMonitoring))
+            if (authorizedPolicies.HasFlag(SecurityPolicies.AcccountsMonitoringManagement))
             {
                 menu.Add(new CommandItem { Id = MainMenuOptions.AccountsMonitoring });
             }
 
-            if (authorizedPolicies.HasFlag(SecurityPolicies.ScreenSalesReport) ||
-                authorizedPolicies.HasFlag(SecurityPolicies.ScreenTurnReport) ||
-                authorizedPolicies.HasFlag(SecurityPolicies.ScreenTurnHistoryReport))
+            if (authorizedPolicies.HasFlag(SecurityPolicies.AccountsReports) ||
+                authorizedPolicies.HasFlag(SecurityPolicies.AccountsReportsByCashier) ||
+                authorizedPolicies.HasFlag(SecurityPolicies.AccountsReportsBySalesAgent))
             {
                 menu.Add(new CommandItem { Id = MainMenuOptions.Reports });
             }
 
-            if (authorizedPolicies.HasFlag(SecurityPolicies.ScreenRemoteControl))
+            if (authorizedPolicies.HasFlag(SecurityPolicies.RemoteControl))
             {
                 menu.Add(new CommandItem { Id = MainMenuOptions.RemoteControl });
             }

@@ -26,7 +26,9 @@ namespace BRARETEC.Mobile.POS.Services.Contracts
 		Authenticated = 0x10,
 		UnAuthenticated = 0x20, 
 		WithoutCredentials = 0x40, 
-		ConnectionFailed = 0x80
+		ConnectionFailed = 0x80,
+		StillCanRequestAppAction = 0x100,
+		WasDiscovering = 0x200
 	}
 
 	/// <summary>
@@ -50,6 +52,10 @@ namespace BRARETEC.Mobile.POS.Services.Contracts
 	{
 		None,
 		Ready,
-		Discovering
+		Discovering,
+		/// <summary>
+		/// No active device: background discovery stays off until a new one is selected.
+		/// </summary>
+		Disabled
 	}
 }

@@ -20,7 +20,7 @@ namespace BRARETEC.Mobile.POS.Services.Mocks
             {
                 AuthenticationToken = "SDKJSDKF0978-TOKENTEST",
                 AuthorizedPolicies = SecurityPolicies.ACCESS_ALL,
-                Status = AuthenticationStatus.Success,
+                Status = AuthenticationStatus.Authenticated,
                 UserId = Guid.NewGuid(),
             });
         }

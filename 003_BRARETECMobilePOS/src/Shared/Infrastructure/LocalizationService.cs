@@ -33,9 +33,9 @@ namespace BRARETEC.Mobile.POS.Shared.Infrastructure
             return m_cultureToUI;
         }
 
-        public string StringFormat(string format, object value)
+        public string StringFormat(string format, params object[] values)
         {
-            return string.Format(m_cultureToFormatData, format, value);
+            return string.Format(m_cultureToFormatData, format, values);
         }
 
         /// <summary>
