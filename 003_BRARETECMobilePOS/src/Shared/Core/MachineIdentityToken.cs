@@ -66,7 +66,7 @@ namespace BRARETEC.Mobile.POS.Shared.Core
                 return IdentityInfo;                                               // Not is valid
 			}
 			Array.Copy(tokenBytes, PositionNameDevice, data, 0, NameLenght);
-			string Name = Encoding.UTF8.GetString(data);                        
+			string Name = Encoding.UTF8.GetString(data, 0, NameLenght);                      
 			 
             IdentityInfo.NameDevice = Name;                                                 // set the info to get
 			
