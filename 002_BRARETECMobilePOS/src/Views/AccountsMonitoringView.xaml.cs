@@ -1,0 +1,14 @@
+using BRARETEC.Mobile.POS.Controls;
+using Xamarin.Forms.Xaml;
+
+namespace BRARETEC.Mobile.POS.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class AccountsMonitoringView : DynamicContentView
+    {
+        public AccountsMonitoringView()
+        {
+            InitializeComponent();
+        }
+    }
+}

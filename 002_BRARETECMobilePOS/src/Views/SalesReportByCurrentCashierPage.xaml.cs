@@ -1,0 +1,14 @@
+using BRARETEC.Mobile.POS.Infrastructure;
+using Xamarin.Forms.Xaml;
+
+namespace BRARETEC.Mobile.POS.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SalesReportByCurrentCashierPage : PageBase
+    {
+        public SalesReportByCurrentCashierPage()
+        {
+            InitializeComponent();
+        }
+    }
+}
