@@ -71,6 +71,11 @@ namespace Acr.UserDialogs
 
         public static IUserDialogs Instance { get; } = new UserDialogsImpl();
 
+        /// <summary>The dialogs show over the given activity.</summary>
+        public static void Init(Android.App.Activity activity)
+        {
+        }
+
         internal static Task<bool> Show(OpenDialog dialog)
         {
             lock (OpenDialogs)

@@ -6,11 +6,8 @@ using Android.Util;
 using Android.Net.Wifi.P2p;
 using Android.Views;
 using BRARETEC.Mobile.POS.Infrastructure;
-using BRARETEC.Mobile.POS.Infrastructure.Contracts;
-using BRARETEC.Mobile.POS.Infrastructure.Events;
 using BRARETEC.Mobile.POS.Services;
 using BRARETEC.Mobile.POS.Services.Contracts;
-using BRARETEC.Mobile.POS.Droid.Startup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using System.Net;
@@ -32,7 +29,7 @@ using BRARETEC.SharedCashier.PortableTypes.Security;
 
 namespace BRARETEC.Mobile.POS.Droid
 {
-    [Activity(Label = "Shared Cashier", Icon = "@drawable/ic_launcher", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize, ScreenOrientation = ScreenOrientation.Landscape)]
+    [Activity(Label = "Shared Cashier", MainLauncher = true, Icon = "@drawable/ic_launcher", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize, ScreenOrientation = ScreenOrientation.Landscape)]
     public class MainActivity : FormsApplicationActivity
     {
         protected override void OnCreate(Bundle bundle)
@@ -73,8 +70,8 @@ namespace BRARETEC.Mobile.POS.Droid
            IDeviceDiscoveryService DeviceService = ServiceLocator.Resolve<IDeviceDiscoveryService>();
             bool IsAction = false;
 
-            if (JBService != null && DeviceService != null && DeviceService.ActiveDevice != null && DeviceService.DiscoverSatus != Services.Contracts.DiscoverSatus.NoDevice
-            && DeviceService.ActiveDevice.AuthorizedPolicies.HasFlag(SecurityPolicies.JukeboxUse))
+            if (JBService != null && DeviceService != null && DeviceService.ActiveDevice != null && DeviceService.DiscoverSatus != DiscoverSatus.Disabled
+            && DeviceService.ActiveDevice.AuthorizedPolicies.HasFlag(SecurityPolicies.RemoteControl))
             {
                 switch (keyCode)
                 {

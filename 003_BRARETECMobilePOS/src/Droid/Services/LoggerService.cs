@@ -52,7 +52,7 @@ namespace BRARETEC.Mobile.POS.Droid.Services
     {
       // A message is written only when (int)level <= (int)m_logLevel. The same test is used in
       // every Write method.
-      if ((int)(LogLevel.ERROR) > (int)m_logLevel)
+      if ((int)(LogLevel.Error) > (int)m_logLevel)
       {
         return;
       }
@@ -62,7 +62,7 @@ namespace BRARETEC.Mobile.POS.Droid.Services
 
     public void WriteWarning(string format, params object[] parameters)
     {
-      if ((int)(LogLevel.WARNING) > (int)m_logLevel)
+      if ((int)(LogLevel.Warning) > (int)m_logLevel)
       {
         return;
       }
@@ -72,7 +72,7 @@ namespace BRARETEC.Mobile.POS.Droid.Services
 
     public void WriteInformation(string format, params object[] parameters)
     {
-      if ((int)(LogLevel.INFORMATION) > (int)m_logLevel)
+      if ((int)(LogLevel.Information) > (int)m_logLevel)
       {
         return;
       }
@@ -82,7 +82,7 @@ namespace BRARETEC.Mobile.POS.Droid.Services
 
     public void WriteDebug(string format, params object[] parameters)
     {
-      if ((int)(LogLevel.DEBUG) > (int)m_logLevel)
+      if ((int)(LogLevel.Debug) > (int)m_logLevel)
       {
         return;
       }
@@ -102,7 +102,7 @@ namespace BRARETEC.Mobile.POS.Droid.Services
     /// </summary>
     public void WriteError(Exception e, string strMessage, params object[] args)
     {
-      if ((int)(LogLevel.ERROR) > (int)m_logLevel)
+      if ((int)(LogLevel.Error) > (int)m_logLevel)
       {
         return;
       }

@@ -21,7 +21,7 @@ namespace BRARETEC.Mobile.POS.Droid.Startup
     {
       // The logger is created eagerly with a fixed ERROR level, so only error messages reach the
       // log file. It is registered as one ready-made instance.
-      ILoggerService loggerService = new LoggerService(LogLevel.ERROR);
+      ILoggerService loggerService = new LoggerService(LogLevel.Error);
       builder.RegisterInstance<ILoggerService>(loggerService);
 
       builder.RegisterType<Shared.Services.DeviceDiscoveryService>()
@@ -71,7 +71,7 @@ namespace BRARETEC.Mobile.POS.Droid.Startup
     /// </summary>
     protected override void OnRegisterPlatformSpecificDependenciesMock(ContainerBuilder builder)
     {
-      ILoggerService loggerService = new LoggerService(LogLevel.ERROR);
+      ILoggerService loggerService = new LoggerService(LogLevel.Error);
       builder.RegisterInstance<ILoggerService>(loggerService);
 
       builder.RegisterType<Shared.Services.Mock.DeviceDiscoveryServiceMock>()

@@ -1,7 +1,5 @@
 using Newtonsoft.Json;
 using RestSharp;
-using BRARETEC.Mobile.POS.Model.Authentication;
-using BRARETEC.Mobile.POS.Model.Shared;
 
 namespace BRARETEC.Mobile.POS.Shared.Infrastructure
 {

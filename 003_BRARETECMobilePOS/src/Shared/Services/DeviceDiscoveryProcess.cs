@@ -10,6 +10,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
     using System.Threading;
     using System.Threading.Tasks;
     using BRARETEC.Mobile.POS.Core;
+    using BRARETEC.Mobile.POS.Infrastructure;
     using BRARETEC.Mobile.POS.Notifications;
     using BRARETEC.Mobile.POS.Services.Contracts;
     using BRARETEC.Mobile.POS.Shared.Core;
@@ -29,10 +30,16 @@ namespace BRARETEC.Mobile.POS.Shared.Services
         const int AckPort = 9051;
         const int MaxMainTaskRunningTime = 1200; // milliseconds
 
+        /// <summary>
+        /// The address the discovery message is sent to; the broadcast address unless set.
+        /// </summary>
+        const string PreferenceDiscoveryAddress = "BRARETEC.POS.DiscoveryAddress";
+
         public ILoggerService Logger { get; set; }
         public IAuthenticationService AuthenticationService { get; set; }
         public INotificationsHubManager NotificationsHubManager { get; set; }
         public INotificationEventsSubscriptionService NotificationEventsService { get; set; }
+        public ISettings Settings { get; set; }
 
         object m_lock = new object();
 
@@ -213,7 +220,8 @@ namespace BRARETEC.Mobile.POS.Shared.Services
         {
             try
             {
-                IPEndPoint endPoint = new IPEndPoint(IPAddress.Broadcast, DiscoveryPort);
+                var address = Settings.GetValueOrDefault(PreferenceDiscoveryAddress, IPAddress.Broadcast.ToString());
+                IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(address), DiscoveryPort);
                 return await SendUdpMessage(udpClient, MessageDiscovery, endPoint);
             }
             catch (Exception e)
@@ -282,7 +290,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
             {
                 JukeboxDevice jukeboxDevice = null;
                 if (m_devicesDiscovered != null)
-                    jukeboxDevice = m_devicesDiscovered.FirstOrDefault(e => e.AuthenticationStatus == DeviceAuthenticationStatus.PendingToAuthenticate);
+                    jukeboxDevice = m_devicesDiscovered.FirstOrDefault(e => e.AuthenticationStatus == DeviceAuthenticationStatus.NotAuthenticated);
                 return jukeboxDevice;
             }
 
@@ -293,7 +301,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
             lock (m_lock)
             {
                 if (m_devicesDiscovered != null)
-                    return m_devicesDiscovered.Any(e => e.AuthenticationStatus == DeviceAuthenticationStatus.PendingToAuthenticate);
+                    return m_devicesDiscovered.Any(e => e.AuthenticationStatus == DeviceAuthenticationStatus.NotAuthenticated);
                 return false;
             }
         }
@@ -336,12 +344,12 @@ namespace BRARETEC.Mobile.POS.Shared.Services
             {
                 if(await VerifyActiveSession(device))
                 {
-                    device.AuthenticationStatus = DeviceAuthenticationStatus.AuthenticatedReuseSession;
+                    device.AuthenticationStatus = DeviceAuthenticationStatus.Authenticated;
                     return true;
                 }
 
                 AuthenticationResultInfo result = await AuthenticationService.AuthenticateDevice(device, ctx.Username, ctx.Password);
-                if (result.Status == AuthenticationStatus.Success && result.AuthorizedPolicies != SecurityPolicies.None)
+                if (result.Status == AuthenticationStatus.Authenticated && result.AuthorizedPolicies != SecurityPolicies.None)
                 {
                     device.AuthenticationStatus = DeviceAuthenticationStatus.Authenticated;
                     device.Token = result.AuthenticationToken;
@@ -351,13 +359,13 @@ namespace BRARETEC.Mobile.POS.Shared.Services
                 }
                 else
                 {
-                    device.AuthenticationStatus = DeviceAuthenticationStatus.Failed;
+                    device.AuthenticationStatus = DeviceAuthenticationStatus.AuthenticationFailed;
                     Logger.WriteWarning("Device {0} was not authenticated", device.CoreSerial);
                 }
             }
             catch(Exception e)
             {
-                device.AuthenticationStatus = DeviceAuthenticationStatus.Failed;
+                device.AuthenticationStatus = DeviceAuthenticationStatus.AuthenticationFailed;
                 Logger.WriteError(e, "Fail authenticating device: {0}", device.CoreSerial);
             }
 

@@ -33,7 +33,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
 
             m_devicesDiscovered = new List<JukeboxDevice>();
 
-            m_discoverSatus = DiscoverSatus.Enabled;
+            m_discoverSatus = DiscoverSatus.Ready;
         }
 
         private object m_lock = new object();
@@ -61,7 +61,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
         {
             get
             {
-                return m_devicesDiscovered.Any(e => (e.AuthenticationStatus == DeviceAuthenticationStatus.UnAuthenticated) ||
+                return m_devicesDiscovered.Any(e => (e.AuthenticationStatus == DeviceAuthenticationStatus.AuthenticationFailed) ||
                                                     (e.AuthenticationStatus == DeviceAuthenticationStatus.Unknown));
             }
         }
@@ -143,7 +143,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
 
         /// <summary>
         /// Leaves the service Disabled, which stops background rounds until a discovery resets the
-        /// status to Enabled.
+        /// status to Ready.
         /// </summary>
         public async Task DisconnectFromDevice(JukeboxDevice device)
         {
@@ -174,16 +174,16 @@ namespace BRARETEC.Mobile.POS.Shared.Services
             {
                 if (m_discoverDevicesContext == null)
                 {
-                    return DiscoverResult.NotValidCredentials;
+                    return DiscoverResult.WithoutCredentials;
                 }
 
                 switch (discoveryMode)
                 {
-                    case DiscoverMode.Active:
+                    case DiscoverMode.OnlyCoreSerial:
 
                         if (ActiveDevice == null)
                         {
-                            return DiscoverResult.Disabled;
+                            return DiscoverResult.OperationInvalid;
                         }
 
                         var wasDiscovering = false;
@@ -212,13 +212,14 @@ namespace BRARETEC.Mobile.POS.Shared.Services
                         }
                         break;
 
-                    case DiscoverMode.Normal:
-                    case DiscoverMode.NormalWithFailureNotification:
+                    case DiscoverMode.AllFromLogin:
+                    case DiscoverMode.AllBackground:
 
-                        // A Normal request during a discovery is turned away rather than queued.
+                        // An AllFromLogin or AllBackground request during a discovery is turned
+                        // away rather than queued.
                         if (DiscoverSatus == DiscoverSatus.Discovering)
                         {
-                            return DiscoverResult.Disabled;
+                            return DiscoverResult.OperationInvalid;
                         }
                         break;
                 }
@@ -236,7 +237,8 @@ namespace BRARETEC.Mobile.POS.Shared.Services
             finally
             {
                 // Runs even on the early returns above. discoverResult is still None there, so in
-                // Normal modes it lacks SuccessfulDiscovery and "not found" is published.
+                // AllFromLogin and AllBackground modes it lacks Authenticated and "not found" is
+                // published.
                 ValidateDiscoverResult(discoveryMode, discoverResult);
             }
 
@@ -287,17 +289,17 @@ namespace BRARETEC.Mobile.POS.Shared.Services
 
             try
             {
-                // Active mode drops the active device to Unknown before rediscovery, so a stale
-                // Authenticated state is not trusted. AddAndUpdateDevices restores it if the
+                // OnlyCoreSerial mode drops the active device to Unknown before rediscovery, so a
+                // stale Authenticated state is not trusted. AddAndUpdateDevices restores it if the
                 // device reports it again.
                 InvalidateStateActiveDevice();
 
                 m_tokenDiscovery = new CancellationTokenSource();
 
                 discoverDevicesContext.CancellationDiscovery = m_tokenDiscovery;
-                // 0 is sent when no single device is targeted; only Active mode with an active
-                // device narrows discovery to one serial.
-                discoverDevicesContext.CoreSerial = (m_discoverMode == DiscoverMode.Active) && (ActiveDevice != null) ? ActiveDevice.CoreSerial : 0;
+                // 0 is sent when no single device is targeted; only OnlyCoreSerial mode with an
+                // active device narrows discovery to one serial.
+                discoverDevicesContext.CoreSerial = (m_discoverMode == DiscoverMode.OnlyCoreSerial) && (ActiveDevice != null) ? ActiveDevice.CoreSerial : 0;
 
                 var deviceDiscoveryProcess = ServiceLocator.Resolve<IDeviceDiscoveryProcess>();
                 // Keyed by CoreSerial; ToDictionary throws if two cached devices share a serial.
@@ -324,11 +326,11 @@ namespace BRARETEC.Mobile.POS.Shared.Services
 
                     if (deviceResult == null) break;
 
-                    // Only Normal mode asks for another attempt after a failed connect; other
+                    // Only AllFromLogin mode asks for another attempt after a failed connect; other
                     // modes try once.
                     var connected = await ConnectDeviceFromInternals(deviceResult);
 
-                    if (!connected && discoveryMode == DiscoverMode.Normal)
+                    if (!connected && discoveryMode == DiscoverMode.AllFromLogin)
                     { tryAgain = true; }
 
                 } while (tryAgain);
@@ -340,21 +342,21 @@ namespace BRARETEC.Mobile.POS.Shared.Services
             finally
             {
                 // Cancels the token handed to the discovery process whether it finished or threw,
-                // then returns the service to Enabled so the background loop may run again.
+                // then returns the service to Ready so the background loop may run again.
                 m_tokenDiscovery.Cancel();
 
                 m_discoverMode = DiscoverMode.None;
 
-                DiscoverSatus = DiscoverSatus.Enabled;
+                DiscoverSatus = DiscoverSatus.Ready;
 
-                // Wakes a caller blocked in DiscoverDevices (Active mode). Because this is an
-                // AutoResetEvent, one waiter is released per Set.
+                // Wakes a caller blocked in DiscoverDevices (OnlyCoreSerial mode). Because this is
+                // an AutoResetEvent, one waiter is released per Set.
                 m_eventDeviceDiscovery.Set();
             }
 
-            // Active mode succeeds only when the active device came back authenticated; other
-            // modes succeed when any device is authenticated.
-            if (discoveryMode == DiscoverMode.Active)
+            // OnlyCoreSerial mode succeeds only when the active device came back authenticated;
+            // other modes succeed when any device is authenticated.
+            if (discoveryMode == DiscoverMode.OnlyCoreSerial)
             {
                 return (ActiveDevice != null) && (ActiveDevice.AuthenticationStatus == DeviceAuthenticationStatus.Authenticated);
             }
@@ -365,25 +367,25 @@ namespace BRARETEC.Mobile.POS.Shared.Services
         }
 
         /// <summary>
-        /// Publishes DiscoveryNotFoundMachinesEvent(false): in Active mode when the active device
-        /// ended unauthenticated, otherwise when the result lacks SuccessfulDiscovery.
+        /// Publishes DiscoveryNotFoundMachinesEvent(false): in OnlyCoreSerial mode when the active
+        /// device ended unauthenticated, otherwise when the result lacks Authenticated.
         /// </summary>
         void ValidateDiscoverResult(DiscoverMode discoveryMode, DiscoverResult discoverResult)
         {
             switch (discoveryMode)
             {
-                case DiscoverMode.Active:
+                case DiscoverMode.OnlyCoreSerial:
                     if ((ActiveDevice != null) && (ActiveDevice.AuthenticationStatus != DeviceAuthenticationStatus.Authenticated))
                     {
-                        EventAggregator.GetEvent<Infrastructure.DiscoveryNotFoundMachinesEvent>().Publish(false);
+                        EventAggregator.GetEvent<DiscoveryNotFoundMachinesEvent>().Publish(false);
                     }
                     break;
 
-                case DiscoverMode.Normal:
-                case DiscoverMode.NormalWithFailureNotification:
-                    if (!discoverResult.HasFlag(DiscoverResult.SuccessfulDiscovery))
+                case DiscoverMode.AllFromLogin:
+                case DiscoverMode.AllBackground:
+                    if (!discoverResult.HasFlag(DiscoverResult.Authenticated))
                     {
-                        EventAggregator.GetEvent<Infrastructure.DiscoveryNotFoundMachinesEvent>().Publish(false);
+                        EventAggregator.GetEvent<DiscoveryNotFoundMachinesEvent>().Publish(false);
                     }
                     break;
             }
@@ -391,7 +393,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
 
         void InvalidateStateActiveDevice()
         {
-            if ((m_discoverMode == DiscoverMode.Active) && (ActiveDevice != null))
+            if ((m_discoverMode == DiscoverMode.OnlyCoreSerial) && (ActiveDevice != null))
             {
                 ActiveDevice.AuthenticationStatus = DeviceAuthenticationStatus.Unknown;
             }
@@ -422,14 +424,14 @@ namespace BRARETEC.Mobile.POS.Shared.Services
         }
 
         /// <summary>
-        /// Normal mode picks the first usable authenticated device; every other mode reconnects the
-        /// active device, or nothing if it dropped out of the discovered list.
+        /// AllFromLogin mode picks the first usable authenticated device; every other mode reconnects
+        /// the active device, or nothing if it dropped out of the discovered list.
         /// </summary>
         JukeboxDevice GetDeviceForConnect()
         {
             JukeboxDevice deviceResult = null;
 
-            if (m_discoverMode == DiscoverMode.Normal)
+            if (m_discoverMode == DiscoverMode.AllFromLogin)
             {
                 deviceResult = GetFirstAuthenticatedDevice();
             }
@@ -447,9 +449,9 @@ namespace BRARETEC.Mobile.POS.Shared.Services
 
         /// <summary>
         /// Flags combine. Example: one Authenticated device plus one Unknown device, both
-        /// notification-connected, after a successful run gives MachinesWithUserSessionRequired |
-        /// MachinesWithActiveSession | SuccessfulDiscovery. An empty list gives
-        /// WeAreNotConnectedToDevices plus the success or failure flag.
+        /// notification-connected, after a successful run gives ThereUnAuthenticatedDevices |
+        /// ThereAuthenticatedDevices | Authenticated. An empty list gives
+        /// NotMachinesFound plus the success or failure flag.
         /// </summary>
         DiscoverResult GetDiscoverResult(bool discover)
         {
@@ -457,29 +459,29 @@ namespace BRARETEC.Mobile.POS.Shared.Services
 
             if (!DevicesDiscovered.Any())
             {
-                discoverResult = DiscoverResult.WeAreNotConnectedToDevices;
+                discoverResult = DiscoverResult.NotMachinesFound;
             }
             else
             {
                 if (AreThereUnAuthenticatedDevices)
                 {
-                    discoverResult = DiscoverResult.MachinesWithUserSessionRequired;
+                    discoverResult = DiscoverResult.ThereUnAuthenticatedDevices;
                 }
 
                 if (AreThereAuthenticatedDevices)
                 {
-                    discoverResult |= DiscoverResult.MachinesWithActiveSession;
+                    discoverResult |= DiscoverResult.ThereAuthenticatedDevices;
                 }
 
-                // A device whose notification channel is Disconnected sets
-                // SomeoneIsConnectedToDevice.
-                if (m_devicesDiscovered.Any(e => e.NotificationConnectionStatus == ConnectionSatus.Disconnected))
+                // A device whose notification channel is in Error sets
+                // ConnectionFailed.
+                if (m_devicesDiscovered.Any(e => e.NotificationConnectionStatus == ConnectionSatus.Error))
                 {
-                    discoverResult |= DiscoverResult.SomeoneIsConnectedToDevice;
+                    discoverResult |= DiscoverResult.ConnectionFailed;
                 }
             }
 
-            discoverResult |= discover ? DiscoverResult.SuccessfulDiscovery : DiscoverResult.FailedDiscovery;
+            discoverResult |= discover ? DiscoverResult.Authenticated : DiscoverResult.UnAuthenticated;
 
             return discoverResult;
         }
@@ -508,7 +510,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
                          // DisconnectFromDevice set the status to Disabled.
                          if (CanDiscovery())
                          {
-                             await this.DiscoverDevices(DiscoverMode.NormalWithFailureNotification);
+                             await this.DiscoverDevices(DiscoverMode.AllBackground);
                          }
 
                          await Task.Delay(TimeSpan.FromMinutes(3));
@@ -523,11 +525,11 @@ namespace BRARETEC.Mobile.POS.Shared.Services
         }
 
         /// <summary>
-        /// Only the Enabled status allows a background discovery.
+        /// Only the Ready status allows a background discovery.
         /// </summary>
         bool CanDiscovery()
         {
-            if (DiscoverSatus == DiscoverSatus.Enabled)
+            if (DiscoverSatus == DiscoverSatus.Ready)
             {
                 return true;
             }
@@ -555,12 +557,12 @@ namespace BRARETEC.Mobile.POS.Shared.Services
         {
             if (publish)
             {
-                EventAggregator.GetEvent<Infrastructure.DiscoveryChangedEvent>().Publish(null);
+                EventAggregator.GetEvent<DiscoveryChangedEvent>().Publish(null);
             }
         }
 
         /// <summary>
-        /// A device with an Unknown notification status still qualifies; only Disconnected ones are
+        /// A device with a None notification status still qualifies; only Error ones are
         /// skipped.
         /// </summary>
         JukeboxDevice GetFirstAuthenticatedDevice()
@@ -568,7 +570,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
             foreach (var device in DevicesDiscovered)
             {
                 if ((device.AuthenticationStatus == DeviceAuthenticationStatus.Authenticated) &&
-                    (device.NotificationConnectionStatus != ConnectionSatus.Disconnected))
+                    (device.NotificationConnectionStatus != ConnectionSatus.Error))
                 {
                     return device;
                 }
@@ -683,7 +685,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
             {
                 if (failureNotify)
                 {
-                    EventAggregator.GetEvent<Infrastructure.DiscoveryNotFoundMachinesEvent>().Publish(true);
+                    EventAggregator.GetEvent<DiscoveryNotFoundMachinesEvent>().Publish(true);
                 }
 
                 throw new ArgumentException(string.Format("Error connecting to the device: {0} ", device.CoreSerial));
@@ -694,11 +696,11 @@ namespace BRARETEC.Mobile.POS.Shared.Services
                 // succeeded or threw.
                 var connected = NotificationsHubManager.IsConnectedDevice(device.IpAddress);
 
-                device.NotificationConnectionStatus = connected ? ConnectionSatus.Connected : ConnectionSatus.Disconnected;
+                device.NotificationConnectionStatus = connected ? ConnectionSatus.Connected : ConnectionSatus.Error;
 
                 if (!connected)
                 {
-                    EventAggregator.GetEvent<Infrastructure.DiscoveryNotFoundMachinesEvent>().Publish(true);
+                    EventAggregator.GetEvent<DiscoveryNotFoundMachinesEvent>().Publish(true);
                 }
             }
         }
@@ -722,11 +724,12 @@ namespace BRARETEC.Mobile.POS.Shared.Services
 
         /// <summary>
         /// Copies discovery fields into destination when any of them changed. A source reporting
-        /// Unauthorized never overwrites the cached state. Returns true only when a copy happened.
+        /// AuthenticationFailed never overwrites the cached state. Returns true only when a copy
+        /// happened.
         /// </summary>
         bool UpadateDevice(JukeboxDevice source, JukeboxDevice destination)
         {
-            if ((source != null) && (destination != null) && (source.AuthenticationStatus != DeviceAuthenticationStatus.Unauthorized))
+            if ((source != null) && (destination != null) && (source.AuthenticationStatus != DeviceAuthenticationStatus.AuthenticationFailed))
             {
                 if ((source.AuthorizedPolicies != destination.AuthorizedPolicies) ||
                     (source.AuthenticationStatus != destination.AuthenticationStatus) ||
@@ -746,9 +749,9 @@ namespace BRARETEC.Mobile.POS.Shared.Services
                 }
             }
 
-            // When nothing was copied, the notification status becomes Unknown, so connection
+            // When nothing was copied, the notification status becomes None, so connection
             // state is rechecked later.
-            destination.NotificationConnectionStatus = ConnectionSatus.Unknown;
+            destination.NotificationConnectionStatus = ConnectionSatus.None;
 
             return false;
         }

@@ -27,18 +27,18 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.Gestures
                 // Both Up and Cancel count as the end, so a cancelled touch still stops the
                 // repeat.
                 case MotionEventActions.Down:
-                    m_gestureDetectorListener.OnGesture(GestureEvent.RepeatTouchStart);
+                    m_gestureDetectorListener.OnGesture(GestureEvent.DownEvent);
                     break;
                 case MotionEventActions.Up:
                 case MotionEventActions.Cancel:
-                    m_gestureDetectorListener.OnGesture(GestureEvent.RepeatTouchEnd);
+                    m_gestureDetectorListener.OnGesture(GestureEvent.ReleaseEvent);
                     break;
             }
 
 
 
             // The start and end events are sent before the base detector sees the event, so they
-            // come before Touch or Down from the same event.
+            // come before SingleTap or DownTap from the same event.
             return base.OnTouchEvent(motionEvent);
         }
     }

@@ -28,7 +28,7 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.Gestures
         /// </summary>
         public override bool OnSingleTapUp(MotionEvent e)
         {
-            return m_gestureListener.OnGesture(GestureEvent.Touch);
+            return m_gestureListener.OnGesture(GestureEvent.SingleTap);
         }
         
         
@@ -38,7 +38,7 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.Gestures
         /// </summary>
         public override bool OnDown(MotionEvent e)
         {
-            return m_gestureListener.OnGesture(GestureEvent.Down);
+            return m_gestureListener.OnGesture(GestureEvent.DownTap);
         }
     }
 }

@@ -13,13 +13,14 @@ using Android.Views;
 using BRARETEC.Mobile.POS.Controls.Gestures;
 using BRARETEC.Mobile.POS.Controls.GridViewExt;
 using BRARETEC.Mobile.POS.Droid.Controls.GridViewExt;
-using BRARETEC.Mobile.POS.Droid.Controls.GridViewExt.ItemTouchListener;
+using static BRARETEC.Mobile.POS.Droid.Controls.GridViewExt.ItemTouchListener;
 using BRARETEC.Mobile.POS.Droid.Helper;
 using BRARETEC.Mobile.POS.Exceptions;
 using Java.Lang;
 using Exception = System.Exception;
 using BRARETEC.Mobile.POS.Infrastructure;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(GridViewExt), typeof(GridViewRenderer))]
 namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
 {
     /// <summary>
@@ -41,7 +42,7 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
 
         #region UI Events
 
-        protected override void OnConfigurationChanged(Configuration newConfig)
+        protected override void OnConfigurationChanged(Android.Content.Res.Configuration newConfig)
         {
             base.OnConfigurationChanged(newConfig);
             // Rebuilds the view only when the orientation really changes, because span counts
@@ -157,10 +158,10 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
                 case Presentation.Grid:
                     m_layoutManager = CreateGridLayoutManager();
                     break;
-                case Presentation.List:
+                case Presentation.Linear:
                     m_layoutManager = CreateLinearLayoutManager();
                     break;
-                case Presentation.StaggeredGrid:
+                case Presentation.Staggered:
                     m_layoutManager = CreateStaggeredGridLayoutManager();
                     break;
                 default:
@@ -169,7 +170,7 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
             }
 
             var itemAnimator = new DefaultItemAnimator();
-            var itemTouchListener = new ItemTouchListener.ItemTouchListener(m_recyclerView, this);
+            var itemTouchListener = new ItemTouchListener(m_recyclerView, this);
 
             m_recyclerView.SetLayoutManager(m_layoutManager);
             m_recyclerView.HorizontalScrollBarEnabled = Element.Orientation == Xamarin.Forms.StackOrientation.Horizontal;
@@ -241,7 +242,7 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
         private void UpdateLayoutManager()
         {
             UpdatePadding();
-            if (Element.Presentation == Presentation.Grid || Element.Presentation == Presentation.StaggeredGrid)
+            if (Element.Presentation == Presentation.Grid || Element.Presentation == Presentation.Staggered)
             {
                 UpdateGridLayout();
             }
@@ -296,7 +297,7 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
                     }
                     
                     break;
-                case Presentation.StaggeredGrid:
+                case Presentation.Staggered:
                     UpdateStaggeredGridLayoutManager(numberOfItemsToUse);
                     break;
             }

@@ -81,12 +81,12 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
 
         public override bool OnSingleTapConfirmed(MotionEvent motionEvent)
         {
-            return SendEventTouchToViewPosition(motionEvent, GestureEvent.Touch);
+            return SendEventTouchToViewPosition(motionEvent, GestureEvent.SingleTap);
         }
 
         public override bool OnDoubleTap(MotionEvent motionEvent)
         {
-            return SendEventTouchToViewPosition(motionEvent, GestureEvent.DoubleTouch);
+            return SendEventTouchToViewPosition(motionEvent, GestureEvent.DoubleTap);
         }
 
         public override void OnLongPress(MotionEvent motionEvent)
@@ -100,7 +100,7 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
         /// </summary>
         public override bool OnDown(MotionEvent motionEvent)
         {
-            return SendEventTouchToViewPosition(motionEvent, GestureEvent.Down);
+            return SendEventTouchToViewPosition(motionEvent, GestureEvent.DownTap);
         }
 
         /// <summary>

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using BRARETEC.Mobile.POS.Services.Contracts;
-using BRARETEC.Mobile.POS.Events;
 using BRARETEC.Mobile.POS.Core;
 using Microsoft.Practices.Prism.PubSubEvents;
 using BRARETEC.Mobile.POS.Infrastructure;
-using BRARETEC.Mobile.POS.Services.Contracts.Parameters;
-using System.Threading;
 
 namespace BRARETEC.Mobile.POS.Shared.Services.Mock
 {
@@ -15,7 +12,14 @@ namespace BRARETEC.Mobile.POS.Shared.Services.Mock
 	{
 		public List<JukeboxDevice> m_jukeboxDevices;
 
+		/// <summary>
+		/// The demo device's address; 1.0.0.1 unless set.
+		/// </summary>
+		private const string PreferenceDemoDeviceAddress = "BRARETEC.POS.DemoDeviceAddress";
+
 		public IAuthenticationService AuthenticationService{ get; set; }
+
+		public ISettings Settings { get; set; }
 
         public DeviceDiscoveryServiceMock ()
 		{
@@ -35,24 +39,15 @@ namespace BRARETEC.Mobile.POS.Shared.Services.Mock
 		public IEnumerable<JukeboxDevice> DevicesDiscovered {
 			get {
 				if (m_jukeboxDevices.Count == 0) {
-					var device = new JukeboxDevice ("Jukebox-Test", "1.0.0.1", 1, DateTime.Now, string.Empty);
-					device.AuthenticationStatus = DeviceAuthenticationStatus.Authorized;
-					// Grants the test device the multiple-use, Facebook and ticket-traceability
-					// policies together.
-					device.AuthorizedPolicies = (BRARETEC.SharedCashier.PortableTypes.Security.SecurityPolicies)(BRARETEC.SharedCashier.PortableTypes.Security.SecurityPolicies.POS_MultipleUse | BRARETEC.SharedCashier.PortableTypes.Security.SecurityPolicies.POS_Facebook | BRARETEC.SharedCashier.PortableTypes.Security.SecurityPolicies.POS_TicketTraceability);
+					var device = new JukeboxDevice ("Jukebox-Test", Settings.GetValueOrDefault(PreferenceDemoDeviceAddress, "1.0.0.1"), 1, DateTime.Now, string.Empty);
+					device.AuthenticationStatus = DeviceAuthenticationStatus.Authenticated;
+					// Grants the test device every policy.
+					device.AuthorizedPolicies = BRARETEC.SharedCashier.PortableTypes.Security.SecurityPolicies.ACCESS_ALL;
 					m_jukeboxDevices.Add (device);
 				}
 				return m_jukeboxDevices; 
 			}
 		}
-
-        /// <summary>
-        /// Discovery always reports Error here, while the reconnect calls always report success.
-        /// </summary>
-        public Task<DiscoverResult> DiscoverDevices(DiscoverDevicesContext ctx, DiscoverMode discoveryMode = DiscoverMode.Both)
-        {
-            return Task.FromResult( DiscoverResult.Error);
-        }
 
         /// <summary>
         /// Indexes the list directly, so reading this before DevicesDiscovered has been read throws
@@ -68,14 +63,12 @@ namespace BRARETEC.Mobile.POS.Shared.Services.Mock
             return Task.FromResult(true);
         }
 
+        /// <summary>
+        /// Discovery always finds the test device, authenticated.
+        /// </summary>
         Task<DiscoverResult> IDeviceDiscoveryService.DiscoverDevices(DiscoverMode discoverMode)
         {
-            return Task.FromResult(DiscoverResult.Error);
-        }
-
-        public Task<bool> ReconnectDevices(DiscoverMode discoveryMode = DiscoverMode.Both)
-        {
-            return Task.FromResult(true);
+            return Task.FromResult(DiscoverResult.ThereAuthenticatedDevices | DiscoverResult.Authenticated);
         }
 
         public void StartContinuedDiscovery()
@@ -92,11 +85,6 @@ namespace BRARETEC.Mobile.POS.Shared.Services.Mock
             return Task.Delay(1);
         }
 
-        public bool ReconnectDevices2(DiscoverMode discoverMode = DiscoverMode.Continued)
-        {
-            return true;
-        }
-
         public void StopDiscovery()
         {
         }
@@ -106,53 +94,21 @@ namespace BRARETEC.Mobile.POS.Shared.Services.Mock
 
         }
 
-        public void OnInitialize(params object[] args)
-        {
-
-        }
-
         public bool AreThereUnAuthenticatedDevices
         {
             get { return false; }
         }
 
-        /// <summary>
-        /// Each read returns a fresh unsignaled event, so callers never share one instance.
-        /// </summary>
-        public AutoResetEvent EventDeviceDiscovery
-        {
-            get
-            {
-                return new AutoResetEvent(false);
-            }
-            set
-            {
-                throw new NotImplementedException();
-            }
-        }
-
         public DiscoverSatus DiscoverSatus
         {
-            get { return DiscoverSatus.Stopped; }
-        }
-
-        public bool IsVisibleWaitingUserAction
-        {
-            get
-            {
-                return false;
-            }
-            set
-            {
-                throw new NotImplementedException();
-            }
+            get { return DiscoverSatus.Disabled; }
         }
 
         public DiscoverMode DiscoverMode
         {
             get
             {
-                return DiscoverMode.Stopped;
+                return DiscoverMode.None;
             }
         }
     }

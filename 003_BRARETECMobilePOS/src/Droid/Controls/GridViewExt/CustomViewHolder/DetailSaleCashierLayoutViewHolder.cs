@@ -73,9 +73,9 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt.CustomViewHolder
             m_placeNameLabel.Text = Strings.DetailSaleCashierLayout_Place;
             m_ammountLabel.Text = Strings.DetailSaleCashierLayout_Sales;
             m_type.Text = Strings.DetailSaleCashierLayout_Account;
-            // Any account type other than Postpaid, including unknown ones, gets the prepaid text
+            // Any account type other than PostPay, including unknown ones, gets the prepaid text
             // and green badge.
-            if (DataItem.AccountType == AccountType.Postpaid)
+            if (DataItem.AccountType == AccountType.PostPay)
             {
                 m_info.Text =Strings.AccountTypePosPay;
                 m_info.SetBackgroundColor(Color.Orange);

@@ -66,9 +66,9 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt.CustomViewHolder
             // the unpaid and unused panels even when those flags are set.
             var isExpired= DataItem.Problem.HasFlag(AccountProblem.Expired);
             m_expired.Visibility = isExpired ? ViewStates.Visible : ViewStates.Invisible;
-            m_overdraft.Visibility = DataItem.Problem.HasFlag(AccountProblem.Overdraft) ? ViewStates.Visible : ViewStates.Invisible;
+            m_overdraft.Visibility = DataItem.Problem.HasFlag(AccountProblem.CreditLimitExceeded) ? ViewStates.Visible : ViewStates.Invisible;
             m_unPaidPanel.Visibility = DataItem.Problem.HasFlag(AccountProblem.UnPaid) && (!isExpired) ? ViewStates.Visible : ViewStates.Invisible;
-            m_unUsedPanel.Visibility = DataItem.Problem.HasFlag(AccountProblem.UnUsed) && (!isExpired) ? ViewStates.Visible : ViewStates.Invisible;
+            m_unUsedPanel.Visibility = DataItem.Problem.HasFlag(AccountProblem.NotUsed) && (!isExpired) ? ViewStates.Visible : ViewStates.Invisible;
         }
     }
 }

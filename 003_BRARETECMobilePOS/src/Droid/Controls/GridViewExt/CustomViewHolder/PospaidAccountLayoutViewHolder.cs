@@ -86,7 +86,7 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt.CustomViewHolder
                 case AccountState.Open:
                     m_layout.SetBackgroundColor(m_postPaidBackgroundOpenColor);
                     break;
-                case AccountState.Expired:
+                case AccountState.NotPaid:
                     m_layout.SetBackgroundColor(m_postPaidBackgroundExpiredColor);
                     break;
             }
