@@ -160,5 +160,31 @@ namespace BRARETEC.Mobile.POS.Tests
         private static IEnumerable<string> Texts(Cell cell) => cell is TextCell text
             ? new[] { text.Text, text.Detail }
             : ((IElementController)((ViewCell)cell).View).Descendants().OfType<Label>().Select(l => l.Text).Prepend((((ViewCell)cell).View as Label)?.Text);
+
+        /// <summary>What the view holders drew in the grids shown on top: per child view of each grid's RecyclerView, its shown TextViews' texts.</summary>
+        public string[][] GridRows() => Ui(() => GridChildren().Select(row => ShownTextViews(row).Select(t => t.Text).ToArray()).ToArray());
+
+        /// <summary>Touches the first grid row that shows the text, as a finger does (down, then up).</summary>
+        public void TapGridRow(string text) => Assert.True(Ui(() =>
+        {
+            Android.Views.View row = GridChildren().FirstOrDefault(r => ShownTextViews(r).Any(t => t.Text == text));
+            float x = (row?.Left + row?.Right) / 2f ?? 0, y = (row?.Top + row?.Bottom) / 2f ?? 0;
+            long now = System.Environment.TickCount64;
+            foreach (var action in new[] { Android.Views.MotionEventActions.Down, Android.Views.MotionEventActions.Up })
+            {
+                row?.Parent.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(now, now, action, x, y, Android.Views.MetaKeyStates.None));
+            }
+            return row != null;
+        }), "No grid row shows " + text);
+
+        private IEnumerable<Android.Views.View> GridChildren() => Shown<Controls.GridViewExt.GridViewExt>()
+            .Select(grid => ((Droid.Controls.GridViewExt.GridViewRenderer)Xamarin.Forms.Platform.Android.Platform.GetRenderer(grid)).Control)
+            .SelectMany(list => Enumerable.Range(0, list.ChildCount).Select(list.GetChildAt));
+
+        private static IEnumerable<Android.Widget.TextView> ShownTextViews(Android.Views.View view) =>
+            view.Visibility != Android.Views.ViewStates.Visible ? Enumerable.Empty<Android.Widget.TextView>()
+            : view is Android.Widget.TextView text ? new[] { text }
+            : view is Android.Views.ViewGroup group ? Enumerable.Range(0, group.ChildCount).SelectMany(i => ShownTextViews(group.GetChildAt(i)))
+            : Enumerable.Empty<Android.Widget.TextView>();
     }
 }
