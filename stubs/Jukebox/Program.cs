@@ -93,7 +93,8 @@ public sealed class JukeboxHost : IAsyncDisposable
         h.Machine.Push = h.Hub.Broadcast;
         var cert = X509CertificateLoader.LoadPkcs12FromFile(o.Cert, o.CertPassword);
 
-        var builder = WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
+        // No configuration file watchers: each would hold an inotify instance after the host stops.
+        var builder = WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory, Args = new[] { "--hostBuilder:reloadConfigOnChange=false" } });
         builder.Logging.ClearProviders();
         builder.WebHost.ConfigureKestrel(k =>
         {

@@ -178,7 +178,8 @@ namespace BRARETEC.Mobile.POS.Tests
         }), "No grid row shows " + text);
 
         private IEnumerable<Android.Views.View> GridChildren() => Shown<Controls.GridViewExt.GridViewExt>()
-            .Select(grid => ((Droid.Controls.GridViewExt.GridViewRenderer)Xamarin.Forms.Platform.Android.Platform.GetRenderer(grid)).Control)
+            .Select(grid => (Xamarin.Forms.Platform.Android.Platform.GetRenderer(grid) as Droid.Controls.GridViewExt.GridViewRenderer)?.Control)
+            .Where(list => list != null) // a grid just shown gets its renderer when the main thread is next idle
             .SelectMany(list => Enumerable.Range(0, list.ChildCount).Select(list.GetChildAt));
 
         private static IEnumerable<Android.Widget.TextView> ShownTextViews(Android.Views.View view) =>

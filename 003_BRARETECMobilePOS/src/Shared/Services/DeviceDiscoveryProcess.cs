@@ -149,15 +149,12 @@ namespace BRARETEC.Mobile.POS.Shared.Services
 				{
 					try
 					{
-						using (udpReceiver = new UdpClient(AckPort))
+						// One socket for the whole round: machines answering the same HELLO reply at once.
+						JukeboxDevice device = await ListenDeviceAnswer(udpReceiver ?? (udpReceiver = new UdpClient(AckPort)));
+						if (device != null && !IsDeviceAlreadyDiscovered(device))
 						{
-							JukeboxDevice device = await ListenDeviceAnswer(udpReceiver);
-							if (device != null && !IsDeviceAlreadyDiscovered(device))
-							{
-                                this.SendConfirmationMessage(signalCancellationDiscovery, device);
-								AddPendingToAuthenticateDevice(device);
-							}
-
+                            this.SendConfirmationMessage(signalCancellationDiscovery, device);
+							AddPendingToAuthenticateDevice(device);
 						}
 					}
 					catch (Exception e)

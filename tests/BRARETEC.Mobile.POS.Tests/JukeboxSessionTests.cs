@@ -1,0 +1,173 @@
+using System.Linq;
+using System.Net.Http;
+using System.Xml.Linq;
+using Acr.UserDialogs;
+using Android.StandIn;
+using Android.Views;
+using BRARETEC.Mobile.POS.Views;
+using Xunit;
+
+namespace BRARETEC.Mobile.POS.Tests
+{
+    /// <summary>
+    /// The session jobs, signed in for real against the jukebox replacement on 127.0.0.1 (and 127.0.0.2):
+    /// sign in, remote control, system message banner, switching machines, sign out, lost machine.
+    /// </summary>
+    public class JukeboxSessionTests
+    {
+        static string T(string key) => AppOnDevice.Text(key, "en");
+
+        static bool ShowsTabs(AppOnDevice app, params string[] tabs) =>
+            tabs.All(t => app.ShownTexts().Contains(T("MainMenuOptions" + t)));
+
+        /// <summary>The name and description shown beside "Active machine:" on the Machines tab.</summary>
+        static string ActiveMachine(AppOnDevice app) => app.Ui(() =>
+            string.Join(" ", ((Xamarin.Forms.StackLayout)app.Shown<Xamarin.Forms.Label>().First(l => l.Text == T("Machines_ActiveMachine")).Parent)
+                .Children.OfType<Xamarin.Forms.Label>().Skip(1).Select(l => l.Text).Where(t => !string.IsNullOrEmpty(t))));
+
+        /// <summary>The app started and signed in as the manager.</summary>
+        static AppOnDevice SignedIn()
+        {
+            var app = new AppOnDevice();
+            app.WaitForPage<LogInPage>();
+            app.SignIn("gerente", "gerente123");
+            app.WaitForPage<ShellPage>();
+            return app;
+        }
+
+        [Fact]
+        public void SignIn_NoMachineIsNotFound_AWrongPasswordFails_ManagerAndCashierGetTheTabsOfTheirRights()
+        {
+            using (var app = new AppOnDevice())
+            {
+                app.WaitForPage<LogInPage>();
+                app.SignIn("gerente", "gerente123");
+                app.WaitFor(() => app.ShownTexts().Contains(T("LogIn_NotFoundMachines")), "no machines found");
+
+                using (var jukebox = new JukeboxOnMachine())
+                {
+                    app.SignIn("gerente", "wrong");
+                    app.WaitFor(() => app.ShownTexts().Contains(T("LogIn_Failed")), "the sign-in failure");
+                    Assert.IsType<LogInPage>(app.TopPage);
+
+                    app.SignIn("cajero", "cajero123");
+                    app.WaitForPage<ShellPage>();
+                    app.WaitFor(() => ShowsTabs(app, "AccountsManagement", "PrepaidAccountsManagement", "AccountsMonitoring", "Reports", "Machines"), "the cashier's tabs");
+                    Assert.False(ShowsTabs(app, "RemoteControl"));
+
+                    app.Restart();
+                    app.WaitForPage<LogInPage>();
+                    app.SignIn("gerente", "gerente123");
+                    app.WaitForPage<ShellPage>();
+                    app.WaitFor(() => ShowsTabs(app, "AccountsManagement", "PrepaidAccountsManagement", "AccountsMonitoring", "Reports", "RemoteControl", "Machines"), "the manager's tabs");
+                    Assert.Equal(new[] { "cajero", "gerente" }, jukebox.Read(m => m.Sessions.Select(s => s.UserName).ToArray()));
+                }
+            }
+        }
+
+        [Fact]
+        public void RemoteControl_TheVolumeButtonAndTheDeviceVolumeKeyChangeTheJukeboxVolume()
+        {
+            using (var jukebox = new JukeboxOnMachine())
+            using (var app = SignedIn())
+            {
+                int volume = jukebox.Read(m => m.Volume);
+                app.WaitFor(() => ShowsTabs(app, "RemoteControl"), "the remote control tab");
+                app.TapText(T("MainMenuOptionsRemoteControl"));
+                app.WaitFor(() => app.ShownTexts().Contains(T("RemoteControl_VolumeUp")), "the remote control");
+                app.Tap(T("RemoteControl_VolumeUp"));
+                app.WaitFor(() => jukebox.Read(m => m.Volume) == volume + 5, "the volume raised by the button");
+
+                app.Ui(() => DeviceHost.CurrentActivity.DispatchKeyEvent(new KeyEvent(KeyEventActions.Down, Keycode.VolumeDown)));
+                app.WaitFor(() => jukebox.Read(m => m.Volume) == volume, "the volume lowered by the key");
+                Assert.Equal(new[] { "VolumeUp", "VolumeDown" }, jukebox.Read(m => m.ControlLog.Select(c => c.Action).ToArray()));
+            }
+        }
+
+        [Fact]
+        public void SystemMessage_RaisedAtTheMachine_ShowsItsBanner()
+        {
+            using (var jukebox = new JukeboxOnMachine())
+            using (var app = SignedIn())
+            using (var http = new HttpClient())
+            {
+                app.WaitFor(() => ShowsTabs(app, "Machines"), "the shell's tabs");
+                const string message = "Bienvenidos a la noche de karaoke";
+                var body = new StringContent("{\"type\":\"WelcomeMessage\",\"category\":\"LifeAlert\",\"message\":\"" + message + "\"}", System.Text.Encoding.UTF8, "application/json");
+                Assert.True(http.PostAsync("http://127.0.0.1:50236/message", body).Result.IsSuccessStatusCode);
+                app.WaitFor(() => app.ShownTexts().Contains(message), "the banner");
+            }
+        }
+
+        [Fact]
+        public void Machines_SwitchingTheActiveMachine_ShowsTheOtherMachine()
+        {
+            using (var barra = new JukeboxOnMachine())
+            using (var terraza = new JukeboxOnMachine("127.0.0.2", 20482, "Jukebox Terraza"))
+            using (var app = new AppOnDevice())
+            {
+                // Both machines hear the HELLO sent to the loopback broadcast address.
+                string preferences = System.IO.Directory.GetFiles(app.DataDirectory, "*_preferences.xml", System.IO.SearchOption.AllDirectories).Single();
+                XDocument map = XDocument.Load(preferences);
+                map.Root.Elements().Single(e => (string)e.Attribute("name") == "BRARETEC.POS.DiscoveryAddress").Value = "127.255.255.255";
+                map.Save(preferences);
+                app.Restart();
+                app.WaitForPage<LogInPage>();
+                app.SignIn("gerente", "gerente123");
+                app.WaitForPage<ShellPage>();
+
+                app.TapText(T("MainMenuOptionsMachines"));
+                app.WaitFor(() => app.Rows().Length == 2 && ActiveMachine(app) != "", "both machines and the active one");
+                bool barraActive = ActiveMachine(app) == "Jukebox Barra 20481 - 127.0.0.1";
+                (JukeboxOnMachine active, JukeboxOnMachine other) = barraActive ? (barra, terraza) : (terraza, barra);
+                app.WaitFor(() => active.Read(m => m.Sessions.Any(s => s.Subscribed)), "the first machine subscribed");
+
+                app.TapRow(barraActive ? "Jukebox Terraza" : "Jukebox Barra");
+                app.WaitFor(() => ActiveMachine(app) == (barraActive ? "Jukebox Terraza 20482 - 127.0.0.2" : "Jukebox Barra 20481 - 127.0.0.1"), "the other machine active");
+                app.WaitFor(() => other.Read(m => m.Sessions.Any(s => s.Subscribed)) && !active.Read(m => m.Sessions.Any(s => s.Subscribed)), "the subscription moved");
+                app.WaitFor(() => other.Host.Hub.Conns.Values.Any(c => c.Started) && active.Host.Hub.Conns.IsEmpty, "the notifications moved");
+            }
+        }
+
+        [Fact]
+        public void SignOut_ReturnsToLogIn_AndTheJukeboxSeesTheLogOut()
+        {
+            using (var jukebox = new JukeboxOnMachine())
+            using (var app = SignedIn())
+            {
+                app.WaitFor(() => jukebox.Host.Hub.Conns.Values.Any(c => c.Started), "the notifications connected");
+                app.Tap(T("Shell_CloseSession"));
+                string question = T("Shell_ConfirmCloseSession").Split('|')[1];
+                app.WaitFor(() => UserDialogs.OpenDialogs.LastOrDefault(d => d.Message == question), "the question").Press(T("AlertCommand_Yes"));
+                app.WaitForPage<LogInPage>();
+                app.WaitFor(() => jukebox.Read(m => m.Sessions.Single().EndReason == "logout" && !m.Sessions.Single().Subscribed), "the log out");
+                app.WaitFor(() => jukebox.Host.Hub.Conns.IsEmpty, "the notifications closed");
+            }
+        }
+
+        [Fact]
+        public void LostMachine_OpensTheMachinePicker_AndRetryFindsItAgain()
+        {
+            var jukebox = new JukeboxOnMachine();
+            using (var app = SignedIn())
+            {
+                app.WaitFor(() => ShowsTabs(app, "RemoteControl"), "the remote control tab");
+                app.TapText(T("MainMenuOptionsRemoteControl"));
+                jukebox.Dispose();
+                app.Tap(T("RemoteControl_VolumeUp"));
+                app.WaitForPage<WaitUserActionPage>();
+                app.WaitFor(() => app.ShownTexts().Contains(T("WaitUserAction_NoMachines")), "no machine in the picker");
+
+                using (jukebox = new JukeboxOnMachine())
+                {
+                    app.Tap(T("WaitUserAction_Retry"));
+                    app.WaitFor(() => app.Rows().Any(r => r.Contains("Jukebox Barra") && r.Contains(T("DeviceAuthenticationStatusAuthenticated"))), "the machine found again, signed in");
+                    app.TapRow("Jukebox Barra");
+                    app.WaitForPage<ShellPage>();
+                    app.Tap(T("RemoteControl_VolumeUp"));
+                    app.WaitFor(() => jukebox.Read(m => m.Volume == m.D.Volume + 5), "the volume raised on the machine found again");
+                }
+            }
+        }
+    }
+}
