@@ -67,8 +67,6 @@ namespace Acr.UserDialogs
         /// <summary>The dialogs on screen, the newest last.</summary>
         public static List<OpenDialog> OpenDialogs { get; } = new List<OpenDialog>();
 
-        public static event EventHandler<OpenDialog> DialogOpened;
-
         public static IUserDialogs Instance { get; } = new UserDialogsImpl();
 
         /// <summary>The dialogs show over the given activity.</summary>
@@ -82,7 +80,6 @@ namespace Acr.UserDialogs
             {
                 OpenDialogs.Add(dialog);
             }
-            DialogOpened?.Invoke(null, dialog);
             return dialog.Answer;
         }
 
