@@ -29,15 +29,6 @@ namespace BRARETEC.Mobile.POS.Tests
         /// <summary>Opens a postpaid account on the place at the machine (as another cashier would).</summary>
         static AccountInfo OpenAt(Machine m, string alias) => m.NewCreditAccount(m.Accounts.Single(a => a.I.Alias == alias).I.Id, alias, "", "", 0);
 
-        static AppOnDevice SignedIn()
-        {
-            var app = new AppOnDevice();
-            app.WaitForPage<LogInPage>();
-            app.SignIn("gerente", "gerente123");
-            app.WaitForPage<ShellPage>();
-            return app;
-        }
-
         static void OpenTab(AppOnDevice app, string tab)
         {
             string title = T("MainMenuOptions" + tab);
@@ -61,7 +52,7 @@ namespace BRARETEC.Mobile.POS.Tests
         public void Postpaid_OpenOnAPlace_Pay_PayAndClose_FreesThePlace()
         {
             using (var jukebox = new JukeboxOnMachine())
-            using (var app = SignedIn())
+            using (var app = JukeboxOnMachine.SignedIn())
             {
                 app.WaitFor(() => ShowsRow(app, "3", "SILLA", Money(0)), "the free place SILLA 3");
                 app.TapGridRow("3");
@@ -95,7 +86,7 @@ namespace BRARETEC.Mobile.POS.Tests
         public void Prepaid_SellAtAPredefinedPrice_ThenDeposit_ShowsTheBalance()
         {
             using (var jukebox = new JukeboxOnMachine())
-            using (var app = SignedIn())
+            using (var app = JukeboxOnMachine.SignedIn())
             {
                 OpenTab(app, "PrepaidAccountsManagement");
                 string twenty = string.Format(Venue, "{0:C}", 20m);
@@ -116,7 +107,7 @@ namespace BRARETEC.Mobile.POS.Tests
         public void Play_OnAnAccount_ShowsInItsBalanceAndConsumptionReport()
         {
             using (var jukebox = new JukeboxOnMachine())
-            using (var app = SignedIn())
+            using (var app = JukeboxOnMachine.SignedIn())
             {
                 AccountInfo open = jukebox.Read(m => OpenAt(m, "TERRAZA|MESA|2"));
                 app.WaitFor(() => ShowsRow(app, "2", "MESA", open.Code, Money(0)), "the open account");
@@ -144,7 +135,7 @@ namespace BRARETEC.Mobile.POS.Tests
         public void AnAccountWithAProblem_ShowsOnTheMonitoringTab()
         {
             using (var jukebox = new JukeboxOnMachine())
-            using (var app = SignedIn())
+            using (var app = JukeboxOnMachine.SignedIn())
             {
                 OpenTab(app, "AccountsMonitoring");
                 app.WaitFor(() => app.ShownTexts().Contains(T("AccountsMonitoring_NoAlerts")), "no alerts yet");
@@ -168,7 +159,7 @@ namespace BRARETEC.Mobile.POS.Tests
         public void SalesReports_ForADateRange_ShowTheRecordedSales()
         {
             using (var jukebox = new JukeboxOnMachine())
-            using (var app = SignedIn())
+            using (var app = JukeboxOnMachine.SignedIn())
             {
                 // Sales recorded at the jukebox: the manager's (this session), the cashier's, and one of the manager's 40 days ago.
                 var (prepaid, postpaid) = jukebox.Read(m =>

@@ -39,6 +39,16 @@ namespace BRARETEC.Mobile.POS.Tests
             }
         }
 
+        /// <summary>The app started and signed in as the manager.</summary>
+        public static AppOnDevice SignedIn()
+        {
+            var app = new AppOnDevice();
+            app.WaitForPage<Views.LogInPage>();
+            app.SignIn("gerente", "gerente123");
+            app.WaitForPage<Views.ShellPage>();
+            return app;
+        }
+
         public void Dispose() => Host.DisposeAsync().AsTask().GetAwaiter().GetResult();
     }
 }

@@ -25,16 +25,6 @@ namespace BRARETEC.Mobile.POS.Tests
             string.Join(" ", ((Xamarin.Forms.StackLayout)app.Shown<Xamarin.Forms.Label>().First(l => l.Text == T("Machines_ActiveMachine")).Parent)
                 .Children.OfType<Xamarin.Forms.Label>().Skip(1).Select(l => l.Text).Where(t => !string.IsNullOrEmpty(t))));
 
-        /// <summary>The app started and signed in as the manager.</summary>
-        static AppOnDevice SignedIn()
-        {
-            var app = new AppOnDevice();
-            app.WaitForPage<LogInPage>();
-            app.SignIn("gerente", "gerente123");
-            app.WaitForPage<ShellPage>();
-            return app;
-        }
-
         [Fact]
         public void SignIn_NoMachineIsNotFound_AWrongPasswordFails_ManagerAndCashierGetTheTabsOfTheirRights()
         {
@@ -69,7 +59,7 @@ namespace BRARETEC.Mobile.POS.Tests
         public void RemoteControl_TheVolumeButtonAndTheDeviceVolumeKeyChangeTheJukeboxVolume()
         {
             using (var jukebox = new JukeboxOnMachine())
-            using (var app = SignedIn())
+            using (var app = JukeboxOnMachine.SignedIn())
             {
                 int volume = jukebox.Read(m => m.Volume);
                 app.WaitFor(() => ShowsTabs(app, "RemoteControl"), "the remote control tab");
@@ -88,7 +78,7 @@ namespace BRARETEC.Mobile.POS.Tests
         public void SystemMessage_RaisedAtTheMachine_ShowsItsBanner()
         {
             using (var jukebox = new JukeboxOnMachine())
-            using (var app = SignedIn())
+            using (var app = JukeboxOnMachine.SignedIn())
             using (var http = new HttpClient())
             {
                 app.WaitFor(() => ShowsTabs(app, "Machines"), "the shell's tabs");
@@ -133,7 +123,7 @@ namespace BRARETEC.Mobile.POS.Tests
         public void SignOut_ReturnsToLogIn_AndTheJukeboxSeesTheLogOut()
         {
             using (var jukebox = new JukeboxOnMachine())
-            using (var app = SignedIn())
+            using (var app = JukeboxOnMachine.SignedIn())
             {
                 app.WaitFor(() => jukebox.Host.Hub.Conns.Values.Any(c => c.Started), "the notifications connected");
                 app.Tap(T("Shell_CloseSession"));
@@ -149,7 +139,7 @@ namespace BRARETEC.Mobile.POS.Tests
         public void LostMachine_OpensTheMachinePicker_AndRetryFindsItAgain()
         {
             var jukebox = new JukeboxOnMachine();
-            using (var app = SignedIn())
+            using (var app = JukeboxOnMachine.SignedIn())
             {
                 app.WaitFor(() => ShowsTabs(app, "RemoteControl"), "the remote control tab");
                 app.TapText(T("MainMenuOptionsRemoteControl"));
