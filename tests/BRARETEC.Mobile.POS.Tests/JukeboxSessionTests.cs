@@ -42,6 +42,7 @@ namespace BRARETEC.Mobile.POS.Tests
 
                     app.SignIn("cajero", "cajero123");
                     app.WaitForPage<ShellPage>();
+                    app.WaitFor(() => app.GridRows().Length > 0, "the places");
                     app.WaitFor(() => ShowsTabs(app, "AccountsManagement", "PrepaidAccountsManagement", "AccountsMonitoring", "Reports", "Machines"), "the cashier's tabs");
                     Assert.False(ShowsTabs(app, "RemoteControl"));
 
@@ -89,6 +90,17 @@ namespace BRARETEC.Mobile.POS.Tests
             }
         }
 
+        /// <summary>Restarts the app discovering on the loopback broadcast address, which every machine on 127.x hears.</summary>
+        static void BroadcastOnLoopback(AppOnDevice app)
+        {
+            string preferences = System.IO.Directory.GetFiles(app.DataDirectory, "*_preferences.xml", System.IO.SearchOption.AllDirectories).Single();
+            XDocument map = XDocument.Load(preferences);
+            map.Root.Elements().Single(e => (string)e.Attribute("name") == "BRARETEC.POS.DiscoveryAddress").Value = "127.255.255.255";
+            map.Save(preferences);
+            app.Restart();
+            app.WaitForPage<LogInPage>();
+        }
+
         [Fact]
         public void Machines_SwitchingTheActiveMachine_ShowsTheOtherMachine()
         {
@@ -96,13 +108,7 @@ namespace BRARETEC.Mobile.POS.Tests
             using (var terraza = new JukeboxOnMachine("127.0.0.2", 20482, "Jukebox Terraza"))
             using (var app = new AppOnDevice())
             {
-                // Both machines hear the HELLO sent to the loopback broadcast address.
-                string preferences = System.IO.Directory.GetFiles(app.DataDirectory, "*_preferences.xml", System.IO.SearchOption.AllDirectories).Single();
-                XDocument map = XDocument.Load(preferences);
-                map.Root.Elements().Single(e => (string)e.Attribute("name") == "BRARETEC.POS.DiscoveryAddress").Value = "127.255.255.255";
-                map.Save(preferences);
-                app.Restart();
-                app.WaitForPage<LogInPage>();
+                BroadcastOnLoopback(app);
                 app.SignIn("gerente", "gerente123");
                 app.WaitForPage<ShellPage>();
 
@@ -156,6 +162,50 @@ namespace BRARETEC.Mobile.POS.Tests
                     app.WaitForPage<ShellPage>();
                     app.Tap(T("RemoteControl_VolumeUp"));
                     app.WaitFor(() => jukebox.Read(m => m.Volume == m.D.Volume + 5), "the volume raised on the machine found again");
+                }
+            }
+        }
+
+        [Fact]
+        public void LostMachine_OneOfTwoAfterAnEarlierSession_OpensOnePicker_AndChoosingItLeavesNone()
+        {
+            using (var barra = new JukeboxOnMachine())
+            {
+                var terraza = new JukeboxOnMachine("127.0.0.2", 20482, "Jukebox Terraza");
+                using (var app = new AppOnDevice())
+                {
+                    // An earlier session's shell, signed out once its places have loaded, must hear no more of discovery.
+                    BroadcastOnLoopback(app);
+                    app.SignIn("cajero", "cajero123");
+                    app.WaitFor(() => app.GridRows().Length > 0, "the cashier's places");
+                    app.PressBack();
+                    app.WaitFor(() => UserDialogs.OpenDialogs.LastOrDefault(), "the question").Press(T("AlertCommand_Yes"));
+                    app.WaitForPage<LogInPage>();
+
+                    app.SignIn("gerente", "gerente123");
+                    app.WaitFor(() => ShowsTabs(app, "Machines"), "the shell's tabs");
+                    app.TapText(T("MainMenuOptionsMachines"));
+                    app.WaitFor(() => app.Rows().Length == 2 && ActiveMachine(app) != "", "both machines and the active one");
+                    if (!ActiveMachine(app).Contains("Jukebox Terraza"))
+                    {
+                        app.TapRow("Jukebox Terraza");
+                    }
+                    app.WaitFor(() => terraza.Host.Hub.Conns.Values.Any(c => c.Started), "the machine on 127.0.0.2 active");
+
+                    terraza.Dispose();
+                    app.TapText(T("MainMenuOptionsPrepaidAccountsManagement"));
+                    app.WaitForPage<WaitUserActionPage>();
+                    app.WaitFor(() => app.Rows().Any(r => r.Contains("Jukebox Barra")), "the machine still answering");
+                    Assert.Single(app.Ui(() => Xamarin.Forms.Application.Current.MainPage.Navigation.ModalStack));
+
+                    using (terraza = new JukeboxOnMachine("127.0.0.2", 20482, "Jukebox Terraza"))
+                    {
+                        app.Tap(T("WaitUserAction_Retry"));
+                        app.WaitFor(() => app.Rows().Any(r => r.Contains("Jukebox Terraza") && r.Contains(T("DeviceAuthenticationStatusAuthenticated"))), "the machine found again, signed in");
+                        app.TapRow("Jukebox Terraza");
+                        app.WaitForPage<ShellPage>();
+                        Assert.Empty(app.Ui(() => Xamarin.Forms.Application.Current.MainPage.Navigation.ModalStack));
+                    }
                 }
             }
         }

@@ -40,9 +40,9 @@ namespace BRARETEC.Mobile.POS.Views
             }
         }
 
-        protected override void OnChildRemoved(Element child)
+        protected override void OnChildRemoved(Element child, int oldLogicalIndex)
         {
-            base.OnChildRemoved(child);
+            base.OnChildRemoved(child, oldLogicalIndex);
 
             var pageBase = child as PageBase;
             if (pageBase != null)

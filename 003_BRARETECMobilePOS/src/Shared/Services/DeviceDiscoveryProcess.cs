@@ -135,8 +135,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
             
 			Task.Factory.StartNew(() =>
 			{
-				while (!signalCancellationDiscovery.IsCancellationRequested)
-					Thread.Sleep(TimeSpan.FromMilliseconds(500));
+				signalCancellationDiscovery.Token.WaitHandle.WaitOne();
 
 				if (udpReceiver != null)
 					udpReceiver.Close();
