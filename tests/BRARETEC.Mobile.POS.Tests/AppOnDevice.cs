@@ -53,6 +53,15 @@ namespace BRARETEC.Mobile.POS.Tests
         /// <summary>Waits for the page on top to be a TPage.</summary>
         public TPage WaitForPage<TPage>() where TPage : Page => (TPage)WaitFor(() => TopPage as TPage, typeof(TPage).Name);
 
+        /// <summary>
+        /// Waits for the shell on top with its tabs (Machines is always there) and no busy indicator: its
+        /// first tab has loaded, as a person sees before acting.
+        /// </summary>
+        public void WaitForShell() => WaitFor(() => TopPage is Views.ShellPage && ShownTexts().Contains(Text("MainMenuOptionsMachines", "en")) && Idle(), "the shell loaded");
+
+        /// <summary>No busy indicator is shown on the page on top.</summary>
+        public bool Idle() => Ui(() => !Shown<ActivityIndicator>().Any());
+
         /// <summary>Waits until the function, run on the main thread, gives a value (or true).</summary>
         public T WaitFor<T>(Func<T> shown, string what)
         {

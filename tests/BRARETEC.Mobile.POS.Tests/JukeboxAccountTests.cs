@@ -138,7 +138,7 @@ namespace BRARETEC.Mobile.POS.Tests
             using (var app = JukeboxOnMachine.SignedIn())
             {
                 OpenTab(app, "AccountsMonitoring");
-                app.WaitFor(() => app.ShownTexts().Contains(T("AccountsMonitoring_NoAlerts")), "no alerts yet");
+                app.WaitFor(() => app.Idle() && app.ShownTexts().Contains(T("AccountsMonitoring_NoAlerts")), "no alerts yet, loaded");
 
                 // At the machine: a customer plays on the account, then it stays unused and unpaid for over two hours.
                 jukebox.Read(m =>

@@ -39,13 +39,13 @@ namespace BRARETEC.Mobile.POS.Tests
             }
         }
 
-        /// <summary>The app started and signed in as the manager.</summary>
+        /// <summary>The app started and signed in as the manager, its shell and first tab (the places) loaded.</summary>
         public static AppOnDevice SignedIn()
         {
             var app = new AppOnDevice();
             app.WaitForPage<Views.LogInPage>();
             app.SignIn("gerente", "gerente123");
-            app.WaitForPage<Views.ShellPage>();
+            app.WaitForShell();
             return app;
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Net.Http;
 using System.Xml.Linq;
@@ -110,7 +111,7 @@ namespace BRARETEC.Mobile.POS.Tests
             {
                 BroadcastOnLoopback(app);
                 app.SignIn("gerente", "gerente123");
-                app.WaitForPage<ShellPage>();
+                app.WaitForShell();
 
                 app.TapText(T("MainMenuOptionsMachines"));
                 app.WaitFor(() => app.Rows().Length == 2 && ActiveMachine(app) != "", "both machines and the active one");
@@ -125,6 +126,15 @@ namespace BRARETEC.Mobile.POS.Tests
             }
         }
 
+        /// <summary>Closes the session with the shell's button, answers yes and waits for LogIn.</summary>
+        static void SignOut(AppOnDevice app)
+        {
+            app.Tap(T("Shell_CloseSession"));
+            string question = T("Shell_ConfirmCloseSession").Split('|')[1];
+            app.WaitFor(() => UserDialogs.OpenDialogs.LastOrDefault(d => d.Message == question), "the question").Press(T("AlertCommand_Yes"));
+            app.WaitForPage<LogInPage>();
+        }
+
         [Fact]
         public void SignOut_ReturnsToLogIn_AndTheJukeboxSeesTheLogOut()
         {
@@ -132,12 +142,39 @@ namespace BRARETEC.Mobile.POS.Tests
             using (var app = JukeboxOnMachine.SignedIn())
             {
                 app.WaitFor(() => jukebox.Host.Hub.Conns.Values.Any(c => c.Started), "the notifications connected");
-                app.Tap(T("Shell_CloseSession"));
-                string question = T("Shell_ConfirmCloseSession").Split('|')[1];
-                app.WaitFor(() => UserDialogs.OpenDialogs.LastOrDefault(d => d.Message == question), "the question").Press(T("AlertCommand_Yes"));
-                app.WaitForPage<LogInPage>();
+                SignOut(app);
                 app.WaitFor(() => jukebox.Read(m => m.Sessions.Single().EndReason == "logout" && !m.Sessions.Single().Subscribed), "the log out");
                 app.WaitFor(() => jukebox.Host.Hub.Conns.IsEmpty, "the notifications closed");
+            }
+        }
+
+        [Fact]
+        public void SignOut_WhileTheMachineIsAway_LeavesNoNotificationsOnceItIsBack()
+        {
+            var jukebox = new JukeboxOnMachine();
+            using (var app = JukeboxOnMachine.SignedIn())
+            {
+                app.WaitFor(() => jukebox.Host.Hub.Conns.Values.Any(c => c.Started), "the notifications connected");
+                jukebox.Dispose();
+                SignOut(app); // the log out fails; the app was trying its notifications again every 2 s
+                using (jukebox = new JukeboxOnMachine())
+                {
+                    System.Threading.Thread.Sleep(TimeSpan.FromSeconds(4)); // two such tries
+                    Assert.Empty(jukebox.Host.Hub.Conns);
+                }
+            }
+        }
+
+        [Fact]
+        public void Restart_EndsTheNotificationsOfTheAppThatWasRunning()
+        {
+            using (var jukebox = new JukeboxOnMachine())
+            using (var app = JukeboxOnMachine.SignedIn())
+            {
+                app.WaitFor(() => jukebox.Host.Hub.Conns.Values.Any(c => c.Started), "the notifications connected");
+                app.Restart();
+                app.WaitForPage<LogInPage>();
+                Assert.Empty(jukebox.Host.Hub.Conns);
             }
         }
 

@@ -16,6 +16,8 @@ namespace BRARETEC.Mobile.POS.Notifications
         private JukeboxDevice m_device;
         private HubConnection m_hubConnnection;
         private IHubProxy m_hubProxy;
+        // Set by DisconnectFromDevice: a reconnection under way stops at its next try.
+        private bool m_disconnected;
         
         private const string NotificationsSourceUrlHttp = "http://{0}:47779";
         private const string NotificationsSourceUrlHttps = "https://{0}:47779";
@@ -46,6 +48,7 @@ namespace BRARETEC.Mobile.POS.Notifications
 
         public void DisconnectFromDevice()
         {
+            m_disconnected = true;
             StopHubConnection(ref m_hubConnnection);
         }
 
@@ -200,7 +203,7 @@ namespace BRARETEC.Mobile.POS.Notifications
             int reTry = 0;
             var notificationSourceUrl = NotificationsSourceUrlHttps;
             bool tryHttp = false;
-            while (true)
+            while (!m_disconnected)
             {
                 try
                 {

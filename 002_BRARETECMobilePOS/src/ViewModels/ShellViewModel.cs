@@ -349,15 +349,16 @@ namespace BRARETEC.Mobile.POS.ViewModels
                 DeviceDiscoveryService.StopContinuedDiscovery();
                 DeviceDiscoveryService.StopDiscovery();
                 await SecurityService.LogOut(DeviceDiscoveryService.ActiveDevice);
-                await DeviceDiscoveryService.DisconnectFromDevice(DeviceDiscoveryService.ActiveDevice);                              
             }
             catch(Exception ex)
             {
-                // Any failure is only logged, and the finally block closes the screen anyway.
+                // Any failure is only logged, and the finally block disconnects the device and
+                // closes the screen anyway, so no notifications outlive the session.
                 Logger.WriteDebug("General failure disconnecting : " + ex.Message);
             }
             finally
             {
+                await DeviceDiscoveryService.DisconnectFromDevice(DeviceDiscoveryService.ActiveDevice);
                 Close();
             }
         }

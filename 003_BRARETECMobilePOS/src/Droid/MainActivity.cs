@@ -6,6 +6,7 @@ using Android.Util;
 using Android.Net.Wifi.P2p;
 using Android.Views;
 using BRARETEC.Mobile.POS.Infrastructure;
+using BRARETEC.Mobile.POS.Notifications;
 using BRARETEC.Mobile.POS.Services;
 using BRARETEC.Mobile.POS.Services.Contracts;
 using Xamarin.Forms;
@@ -47,6 +48,13 @@ namespace BRARETEC.Mobile.POS.Droid
 
             LoadApplication(new App(StartupManager));
             
+        }
+
+        protected override void OnDestroy()
+        {
+            // No machine's notifications outlive the activity.
+            ServiceLocator.Resolve<INotificationsHubManager>().ShutdownAllConnections();
+            base.OnDestroy();
         }
 
         static bool ValidateCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
