@@ -1,10 +1,14 @@
 using System;
 using System.Linq;
 using System.Net.Http;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using Acr.UserDialogs;
 using Android.StandIn;
 using Android.Views;
+using BRARETEC.Mobile.POS.Core;
+using BRARETEC.Mobile.POS.Infrastructure;
+using BRARETEC.Mobile.POS.Notifications;
 using BRARETEC.Mobile.POS.Views;
 using Xunit;
 
@@ -175,6 +179,21 @@ namespace BRARETEC.Mobile.POS.Tests
                 app.Restart();
                 app.WaitForPage<LogInPage>();
                 Assert.Empty(jukebox.Host.Hub.Conns);
+            }
+        }
+
+        [Fact]
+        public async Task Notifications_ConnectedTwiceToOneMachine_KeepOneConnection()
+        {
+            using (var jukebox = new JukeboxOnMachine())
+            using (var app = new AppOnDevice())
+            {
+                // As when the picker's retry and the user's choice of the machine both connect it.
+                var notifications = ServiceLocator.Resolve<INotificationsHubManager>();
+                var device = new JukeboxDevice("Jukebox Barra", "127.0.0.1", 20481, DateTime.Now, "");
+                await notifications.ConnectToDeviceNotifications(device);
+                await notifications.ConnectToDeviceNotifications(device);
+                Assert.Single(jukebox.Host.Hub.Conns);
             }
         }
 

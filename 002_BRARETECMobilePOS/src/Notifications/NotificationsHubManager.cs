@@ -31,6 +31,9 @@ namespace BRARETEC.Mobile.POS.Notifications
             await hubProxy.ConnectToDevice(device);
             lock (m_lock)
             {
+                // A proxy still held for the address (the device connected twice) is disconnected
+                // before it is replaced, so no connection is left that nothing can stop.
+                DisconnectFromDeviceNotifications(device);
                 m_proxies[device.IpAddress] = hubProxy;
             }
         }
