@@ -109,6 +109,11 @@ namespace Java.Util.Zip
 
         private static ZipArchive OpenRead(string name) => System.IO.Compression.ZipFile.OpenRead(name);
 
+        /// <summary>Nothing stays open between calls here: each read opens and closes the archive.</summary>
+        public void Close()
+        {
+        }
+
         public ZipEntry GetEntry(string name)
         {
             using (ZipArchive archive = OpenRead(m_name))

@@ -34,6 +34,10 @@ namespace BRARETEC.Mobile.POS.Tests
             using (AppOnDevice app = SignedIn())
             {
                 Assert.Equal(expected, WaitForGrid(app, expected.Length));
+                // The grid's padding is in device-independent units: scaled by the density on the device.
+                var (padding, pixels) = app.Ui(() => app.Shown<Controls.GridViewExt.GridViewExt>()
+                    .Select(g => (g.ContentPadding.Left, ((Droid.Controls.GridViewExt.GridViewRenderer)Xamarin.Forms.Platform.Android.Platform.GetRenderer(g)).Control.PaddingLeft)).First());
+                Assert.Equal((int)(padding * Android.Content.Res.Resources.System.DisplayMetrics.Density), pixels);
             }
         }
 

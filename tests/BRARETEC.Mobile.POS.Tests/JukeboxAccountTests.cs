@@ -172,6 +172,7 @@ namespace BRARETEC.Mobile.POS.Tests
                     AccountInfo sold = m.NewTemporalDebitAccount(manager, "", 20);
                     m.DepositDebitAccount(manager, sold.Code, 50);
                     m.NewTemporalDebitAccount(cashier, "", 100);
+                    m.Sales[^1].Area = m.Sales[^1].Place = null; // recorded with no place at all
                     AccountInfo table = OpenAt(m, "TERRAZA|MESA|1");
                     m.Play(table.Code, "4");
                     m.PayCreditAccount(manager, table.Id, false);

@@ -10,14 +10,14 @@ namespace BRARETEC.Mobile.POS.Tests
     /// <summary>The jukebox replacement started in-process on a loopback address (its ports are fixed).</summary>
     public sealed class JukeboxOnMachine : IDisposable
     {
-        public JukeboxOnMachine(string address = "127.0.0.1", int? serial = null, string name = null)
+        public JukeboxOnMachine(string address = "127.0.0.1", int? serial = null, string name = null, int hubPort = 47779)
         {
             // Another test run may still hold the fixed ports for a while: wait for them.
             for (DateTime end = DateTime.UtcNow.AddSeconds(60); ; Thread.Sleep(500))
             {
                 try
                 {
-                    Host = JukeboxHost.StartAsync(new Options { Bind = IPAddress.Parse(address), Serial = serial, Name = name }).GetAwaiter().GetResult();
+                    Host = JukeboxHost.StartAsync(new Options { Bind = IPAddress.Parse(address), Serial = serial, Name = name, HubPort = hubPort }).GetAwaiter().GetResult();
                     return;
                 }
                 catch (Exception e) when ((e is SocketException { SocketErrorCode: SocketError.AddressAlreadyInUse } || e.InnerException is AddressInUseException) && DateTime.UtcNow < end)

@@ -9,6 +9,7 @@ using Android.Views;
 using BRARETEC.Mobile.POS.Core;
 using BRARETEC.Mobile.POS.Infrastructure;
 using BRARETEC.Mobile.POS.Notifications;
+using BRARETEC.Mobile.POS.Services.Contracts;
 using BRARETEC.Mobile.POS.Views;
 using Xunit;
 
@@ -104,6 +105,41 @@ namespace BRARETEC.Mobile.POS.Tests
             map.Save(preferences);
             app.Restart();
             app.WaitForPage<LogInPage>();
+        }
+
+        [Fact]
+        public void SignIn_TheFirstMachinesNotificationsUnreachable_ConnectsTheOther_AndContinueOpensTheShell()
+        {
+            // Serial 20481 comes first in the discovered list; its notifications listen where the app doesn't look.
+            using (var barra = new JukeboxOnMachine(hubPort: 47780))
+            using (var terraza = new JukeboxOnMachine("127.0.0.2", 20482, "Jukebox Terraza"))
+            using (var app = new AppOnDevice())
+            {
+                BroadcastOnLoopback(app);
+                app.SignIn("gerente", "gerente123");
+                app.WaitFor(() => app.ShownTexts().Contains(T("LogIn_ConnectFailed")), "the connection failure");
+                Assert.True(terraza.Host.Hub.Conns.Values.Any(c => c.Started));
+                app.Tap(T("LogIn_Continue"));
+                app.WaitForShell();
+                app.TapText(T("MainMenuOptionsMachines"));
+                app.WaitFor(() => ActiveMachine(app) == "Jukebox Terraza 20482 - 127.0.0.2", "the other machine active");
+            }
+        }
+
+        [Fact]
+        public async Task Rediscovery_AskedWhileADiscoveryRuns_WaitsForItsEnd()
+        {
+            using (var jukebox = new JukeboxOnMachine())
+            using (var app = JukeboxOnMachine.SignedIn())
+            {
+                // The sign-in's discovery ended with nobody waiting on it.
+                var discovery = ServiceLocator.Resolve<IDeviceDiscoveryService>();
+                Task<DiscoverResult> running = app.Ui(() => discovery.DiscoverDevices(DiscoverMode.AllBackground));
+                Task<DiscoverResult> asked = app.Ui(() => discovery.DiscoverDevices(DiscoverMode.OnlyCoreSerial));
+                await asked;
+                Assert.True(running.IsCompleted, "the rediscovery returned while the discovery still ran");
+                Assert.Equal(DiscoverResult.StillCanRequestAppAction, asked.Result);
+            }
         }
 
         [Fact]

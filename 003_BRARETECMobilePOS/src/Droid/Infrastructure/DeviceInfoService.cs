@@ -49,8 +49,8 @@ namespace BRARETEC.Mobile.POS.Droid.Infrastructure
     }
 
     /// <summary>
-    /// Parses the release string as a Version. "6.0.1" gives 6.0.1, but a single-part release such
-    /// as "7" cannot be parsed, so 0.0 is returned.
+    /// Parses the release string as a Version. "6.0.1" gives 6.0.1, and a single-part release such
+    /// as "10" gives 10.0. A release that still cannot be parsed gives 0.0.
     /// </summary>
     public Version DeviceVersionNumber
     {
@@ -58,7 +58,7 @@ namespace BRARETEC.Mobile.POS.Droid.Infrastructure
       {
         try
         {
-          return new Version(DeviceVersion);
+          return new Version(DeviceVersion.Contains(".") ? DeviceVersion : DeviceVersion + ".0");
         }
         catch
         {
@@ -79,7 +79,7 @@ namespace BRARETEC.Mobile.POS.Droid.Infrastructure
 
     public string OperatingSystem
     {
-      get { return String.Empty ?? $"{Build.VERSION.Release} - SDK: {Build.VERSION.SdkInt}"; }
+      get { return $"{Build.VERSION.Release} - SDK: {Build.VERSION.SdkInt}"; }
     }
 
     public Platform Platform
@@ -89,7 +89,7 @@ namespace BRARETEC.Mobile.POS.Droid.Infrastructure
 
     public float Density
     {
-      get { return Android.Content.Res.Resources.System.DisplayMetrics.Xdpi; }
+      get { return Android.Content.Res.Resources.System.DisplayMetrics.Density; }
     }
 
     public float ScaledDensity
@@ -123,12 +123,20 @@ namespace BRARETEC.Mobile.POS.Droid.Infrastructure
     {
       get
       {
-        ZipEntry classes = new ZipFile(Forms.Context.ApplicationContext.PackageManager
+        ZipFile apk = new ZipFile(Forms.Context.ApplicationContext.PackageManager
                                             .GetApplicationInfo(Forms.Context.ApplicationContext.PackageName, PackageInfoFlags.Activities)
-                                            .SourceDir).GetEntry(DalvikExecutable);
-        DateFormat.Instance.TimeZone = Java.Util.TimeZone.GetTimeZone("gmt");
-        Date date = new Date(classes.Time);
-        return JavaDateToDateTime(date);
+                                            .SourceDir);
+        try
+        {
+          ZipEntry classes = apk.GetEntry(DalvikExecutable);
+          DateFormat.Instance.TimeZone = Java.Util.TimeZone.GetTimeZone("gmt");
+          Date date = new Date(classes.Time);
+          return JavaDateToDateTime(date);
+        }
+        finally
+        {
+          apk.Close();
+        }
       }
     }
 

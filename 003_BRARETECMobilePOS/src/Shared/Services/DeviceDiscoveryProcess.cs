@@ -75,7 +75,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
             return m_devicesDiscovered;
         }
 
-        bool AreThereDevices { get { return m_devicesDiscovered.Any(); } }
+        bool AreThereDevices { get { lock (m_lock) { return m_devicesDiscovered.Any(); } } }
 
         Task AuthenticateDiscoveredDevices(DiscoverDevicesContext ctx, CancellationTokenSource signalCancellationDiscovery)
         {
@@ -327,7 +327,12 @@ namespace BRARETEC.Mobile.POS.Shared.Services
                     return false;
 
                 if (await AuthenticationService.VerifyActiveSession(d))
+                {
+                    // The session goes on, so the device keeps its token and rights.
+                    device.Token = d.Token;
+                    device.AuthorizedPolicies = d.AuthorizedPolicies;
                     return true;
+                }
 
              }
 

@@ -44,7 +44,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
             {
                 lock (m_lock)
                 {
-                    return m_devicesDiscovered;
+                    return m_devicesDiscovered.ToList();
                 }
             }
         }
@@ -53,7 +53,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
         {
             get
             {
-                return m_devicesDiscovered.Any(e => e.AuthenticationStatus == DeviceAuthenticationStatus.Authenticated);
+                return DevicesDiscovered.Any(e => e.AuthenticationStatus == DeviceAuthenticationStatus.Authenticated);
             }
         }
 
@@ -61,7 +61,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
         {
             get
             {
-                return m_devicesDiscovered.Any(e => (e.AuthenticationStatus == DeviceAuthenticationStatus.AuthenticationFailed) ||
+                return DevicesDiscovered.Any(e => (e.AuthenticationStatus == DeviceAuthenticationStatus.AuthenticationFailed) ||
                                                     (e.AuthenticationStatus == DeviceAuthenticationStatus.Unknown));
             }
         }
@@ -216,10 +216,15 @@ namespace BRARETEC.Mobile.POS.Shared.Services
                     case DiscoverMode.AllBackground:
 
                         // An AllFromLogin or AllBackground request during a discovery is turned
-                        // away rather than queued.
-                        if (DiscoverSatus == DiscoverSatus.Discovering)
+                        // away rather than queued; the check and the new status are one step.
+                        lock (m_lock)
                         {
-                            return DiscoverResult.OperationInvalid;
+                            if (m_discoverSatus == DiscoverSatus.Discovering)
+                            {
+                                return discoverResult = DiscoverResult.OperationInvalid;
+                            }
+                            m_eventDeviceDiscovery.Reset();
+                            m_discoverSatus = DiscoverSatus.Discovering;
                         }
                         break;
                 }
@@ -238,7 +243,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
             {
                 // Runs even on the early returns above. discoverResult is still None there, so in
                 // AllFromLogin and AllBackground modes it lacks Authenticated and "not found" is
-                // published.
+                // published; a request turned away during a discovery publishes nothing.
                 ValidateDiscoverResult(discoveryMode, discoverResult);
             }
 
@@ -283,7 +288,13 @@ namespace BRARETEC.Mobile.POS.Shared.Services
 
         async Task<bool> DiscoverDevicesInternal(DiscoverMode discoveryMode, DiscoverDevicesContext discoverDevicesContext)
         {
-            DiscoverSatus = DiscoverSatus.Discovering;
+            lock (m_lock)
+            {
+                // A signal left by an earlier discovery that nobody waited for must not release
+                // a wait on this one.
+                m_eventDeviceDiscovery.Reset();
+                m_discoverSatus = DiscoverSatus.Discovering;
+            }
 
             m_discoverMode = discoveryMode;
 
@@ -330,8 +341,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
                     // modes try once.
                     var connected = await ConnectDeviceFromInternals(deviceResult);
 
-                    if (!connected && discoveryMode == DiscoverMode.AllFromLogin)
-                    { tryAgain = true; }
+                    tryAgain = !connected && discoveryMode == DiscoverMode.AllFromLogin;
 
                 } while (tryAgain);
             }
@@ -368,7 +378,8 @@ namespace BRARETEC.Mobile.POS.Shared.Services
 
         /// <summary>
         /// Publishes DiscoveryNotFoundMachinesEvent(false): in OnlyCoreSerial mode when the active
-        /// device ended unauthenticated, otherwise when the result lacks Authenticated.
+        /// device ended unauthenticated, otherwise when the result lacks Authenticated and the
+        /// request was not turned away.
         /// </summary>
         void ValidateDiscoverResult(DiscoverMode discoveryMode, DiscoverResult discoverResult)
         {
@@ -383,7 +394,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
 
                 case DiscoverMode.AllFromLogin:
                 case DiscoverMode.AllBackground:
-                    if (!discoverResult.HasFlag(DiscoverResult.Authenticated))
+                    if (!discoverResult.HasFlag(DiscoverResult.Authenticated) && discoverResult != DiscoverResult.OperationInvalid)
                     {
                         EventAggregator.GetEvent<DiscoveryNotFoundMachinesEvent>().Publish(false);
                     }

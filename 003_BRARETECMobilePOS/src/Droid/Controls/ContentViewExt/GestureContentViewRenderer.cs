@@ -62,7 +62,8 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.ContentViewExt
 
         private void UnSuscribeGestureListener(ElementChangedEventArgs<GestureContentViewExt> e)
         {
-            if (e.NewElement != null || !GestureContentView.GestureEnabled)
+            // Element is already null here, so the flag is read from the element that left.
+            if (e.NewElement != null || !e.OldElement.GestureEnabled)
                 return;
 
             GenericMotion -= HandleGenericMotion;

@@ -176,7 +176,7 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
 
         /// <summary>
         /// Maps collection events to row notifications one element at a time. For a Replace, the
-        /// new rows are inserted before the old rows are removed.
+        /// old rows are removed before the new rows are inserted.
         /// </summary>
         private void OnNewCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -186,6 +186,21 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
                 // the first one only.
                 NotifyItemMoved(e.OldStartingIndex, e.NewStartingIndex);
                 return;
+            }
+
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                // A clear reports no items, so every row is refreshed.
+                NotifyDataSetChanged();
+                return;
+            }
+
+            if (e.OldItems != null)
+            {
+                for (var i = 0; i < e.OldItems.Count; i++)
+                {
+                    NotifyItemRemoved(e.OldStartingIndex + i);
+                }
             }
             
             if (e.NewItems != null)
@@ -205,14 +220,6 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
 
                 // Runs after the inserts so that the scroll lands on the updated first row.
                 ScrollToStart();
-            }
-
-            if (e.OldItems != null)
-            {
-                for (var i = 0; i < e.OldItems.Count; i++)
-                {
-                    NotifyItemRemoved(e.OldStartingIndex + i);
-                }
             }
         }
 

@@ -105,9 +105,9 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
                     }
                     else
                     {
-                        // A non-grouped source must implement IList here, while the first load
-                        // copies it into a list.
-                        var itemsList = (IList)Element.ItemsSource;
+                        // A source that is not an IList is copied into a list, as the first load
+                        // does.
+                        var itemsList = Element.ItemsSource as IList ?? Element.ItemsSource?.Cast<object>().ToList();
                         var adapter = (GridViewAdapter)m_adapter;
                         adapter.Items = itemsList; 
                     }
@@ -367,8 +367,10 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
 
         private void UpdatePadding()
         {
-            // Padding values from Forms are truncated to whole pixels.
-            m_recyclerView.SetPadding((int) Element.ContentPadding.Left, (int) Element.ContentPadding.Top, (int) Element.ContentPadding.Right, (int) Element.ContentPadding.Bottom);
+            // Padding values from Forms are device-independent units: scaled by the density, then
+            // truncated to whole pixels.
+            var density = Resources.DisplayMetrics.Density;
+            m_recyclerView.SetPadding((int) (Element.ContentPadding.Left * density), (int) (Element.ContentPadding.Top * density), (int) (Element.ContentPadding.Right * density), (int) (Element.ContentPadding.Bottom * density));
         }
 
         #endregion

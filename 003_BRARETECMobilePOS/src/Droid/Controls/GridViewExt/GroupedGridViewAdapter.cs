@@ -292,7 +292,8 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
         #region CollectionChange events
 
         /// <summary>
-        /// Only Add and Remove are handled. Replace, Move and Reset cause no notification here.
+        /// Add and Remove report their rows; Replace and Reset refresh every row. Move causes no
+        /// notification here.
         /// </summary>
         private void OnOuterCollectionCollectionChanged(object sender, NotifyCollectionChangedEventArgs args)
         {
@@ -316,9 +317,10 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
                                     inner.CollectionChanged += OnInnerCollectionChanged;
                                 }
 
-                                // Only the header row is reported as inserted, even when the new
-                                // group already holds elements.
-                                NotifyItemInserted(index);
+                                // The header row and the elements the new group already holds,
+                                // which report their changes here too.
+                                SubscribeToItemNotificationChanges(true);
+                                NotifyItemRangeInserted(index, ((IList)item).Count + 1);
                             }
                         }
                     }
@@ -341,11 +343,29 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
                             var index = DetermineRealOuterItemIndex(args.OldStartingIndex + i);
                             if (index >= 0)
                             {
-                                NotifyItemRemoved(index);
+                                // The header row and the elements the group held.
+                                NotifyItemRangeRemoved(index, ((IList)args.OldItems[i]).Count + 1);
                             }
                         }
                     }
 
+                    break;
+                case NotifyCollectionChangedAction.Replace:
+                    foreach (var inner in args.OldItems.OfType<INotifyCollectionChanged>())
+                    {
+                        inner.CollectionChanged -= OnInnerCollectionChanged;
+                    }
+                    foreach (var inner in args.NewItems.OfType<INotifyCollectionChanged>())
+                    {
+                        inner.CollectionChanged += OnInnerCollectionChanged;
+                    }
+                    SubscribeToItemNotificationChanges(true);
+                    NotifyDataSetChanged();
+                    break;
+                case NotifyCollectionChangedAction.Reset:
+                    // A clear names no groups; a cleared group stops calling this adapter at its
+                    // next change (OnInnerCollectionChanged).
+                    NotifyDataSetChanged();
                     break;
             }
         }
@@ -355,6 +375,13 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
         /// </summary>
         private void OnInnerCollectionChanged(object sender, NotifyCollectionChangedEventArgs args)
         {
+            if (DetermineOuterItemIndex(sender) < 0)
+            {
+                // A group no longer in the list (a cleared one) stops calling this adapter.
+                ((INotifyCollectionChanged)sender).CollectionChanged -= OnInnerCollectionChanged;
+                return;
+            }
+
             switch (args.Action)
             {
                 case NotifyCollectionChangedAction.Add:
@@ -391,6 +418,11 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
                         }
                     }
 
+                    break;
+                case NotifyCollectionChangedAction.Replace:
+                case NotifyCollectionChangedAction.Reset:
+                    SubscribeToItemNotificationChanges(true);
+                    NotifyDataSetChanged();
                     break;
             }
         }

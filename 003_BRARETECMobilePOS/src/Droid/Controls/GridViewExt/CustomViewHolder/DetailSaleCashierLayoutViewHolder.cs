@@ -56,10 +56,9 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt.CustomViewHolder
             m_date.Text = DataItem.Date.ToString("dd/MM");
             m_code.Text = DataItem.Code;
             m_dateDay.Text = DataItem.Date.ToString("dddd").ToUpper();
-            // ToUpper runs before the empty check below, so a null Area or Place throws here
-            // instead of being hidden.
-            m_areaName.Text = DataItem.Area.ToUpper();
-            m_placeName.Text = $"{DataItem.Place.ToUpper()} {DataItem.Ordinal}";
+            // A null Area or Place gives an empty text, hidden by the check below.
+            m_areaName.Text = DataItem.Area?.ToUpper();
+            m_placeName.Text = $"{DataItem.Place?.ToUpper()} {DataItem.Ordinal}";
 
             // Empty values are hidden with Invisible rather than Gone, so the row layout keeps its
             // shape. Each label follows its own value.
