@@ -11,6 +11,7 @@ using BRARETEC.Mobile.POS.Infrastructure;
 using BRARETEC.Mobile.POS.Notifications;
 using BRARETEC.Mobile.POS.Services.Contracts;
 using BRARETEC.Mobile.POS.Views;
+using BRARETEC.SharedCashier.PortableTypes;
 using Xunit;
 
 namespace BRARETEC.Mobile.POS.Tests
@@ -72,7 +73,8 @@ namespace BRARETEC.Mobile.POS.Tests
                 app.WaitFor(() => ShowsTabs(app, "RemoteControl"), "the remote control tab");
                 app.TapText(T("MainMenuOptionsRemoteControl"));
                 app.WaitFor(() => app.ShownTexts().Contains(T("RemoteControl_VolumeUp")), "the remote control");
-                app.Tap(T("RemoteControl_VolumeUp"));
+                // A second tap while the first call runs finds the button disabled.
+                app.Ui(() => { var up = app.Shown<Xamarin.Forms.Button>().Single(b => b.Text == T("RemoteControl_VolumeUp")); up.SendClicked(); up.SendClicked(); });
                 app.WaitFor(() => jukebox.Read(m => m.Volume) == volume + 5, "the volume raised by the button");
 
                 app.Ui(() => DeviceHost.CurrentActivity.DispatchKeyEvent(new KeyEvent(KeyEventActions.Down, Keycode.VolumeDown)));
@@ -143,6 +145,41 @@ namespace BRARETEC.Mobile.POS.Tests
         }
 
         [Fact]
+        public void PointOfSaleMode_ChangedAtTheMachine_RebuildsTheTabs()
+        {
+            using (var jukebox = new JukeboxOnMachine())
+            using (var app = JukeboxOnMachine.SignedIn())
+            using (var http = new HttpClient())
+            {
+                Assert.True(ShowsTabs(app, "AccountsManagement", "PrepaidAccountsManagement"));
+                Assert.True(http.PostAsync("http://127.0.0.1:50236/pos-mode", new StringContent("{\"mode\":\"Prepaid\"}")).Result.IsSuccessStatusCode);
+                app.WaitFor(() => ShowsTabs(app, "PrepaidAccountsManagement", "AccountsMonitoring") && !ShowsTabs(app, "AccountsManagement"), "the tabs of the prepaid mode");
+                app.WaitFor(() => app.ShownTexts().Contains(T("PrepaidAccount_ShowCodes")), "the prepaid screen");
+                // The screens of the old tabs are gone with them.
+                Assert.Single(app.Ui(() => ((Xamarin.Forms.IElementController)app.TopPage).Descendants().OfType<Controls.DynamicContentView>().ToList()));
+            }
+        }
+
+        [Fact]
+        public void SignOut_WhilePrepaidCodesAreShownForAWhile_TheAppGoesOnPastTheirHideTime()
+        {
+            using (var jukebox = new JukeboxOnMachine())
+            {
+                jukebox.Read(m => m.D.AccountsConfiguration.IsShowAccountCodesEnabled = false);
+                using (var app = JukeboxOnMachine.SignedIn())
+                {
+                    app.TapText(T("MainMenuOptionsPrepaidAccountsManagement"));
+                    app.WaitFor(() => app.ShownTexts().Contains(T("PrepaidAccount_ShowCodes")) && app.Idle(), "the prepaid screen");
+                    app.Tap(T("PrepaidAccount_ShowCodes")); // shown for 59 s
+                    SignOut(app);
+                    System.Threading.Thread.Sleep(TimeSpan.FromSeconds(61));
+                    app.SignIn("gerente", "gerente123");
+                    app.WaitForShell();
+                }
+            }
+        }
+
+        [Fact]
         public void Machines_SwitchingTheActiveMachine_ShowsTheOtherMachine()
         {
             using (var barra = new JukeboxOnMachine())
@@ -185,6 +222,26 @@ namespace BRARETEC.Mobile.POS.Tests
                 SignOut(app);
                 app.WaitFor(() => jukebox.Read(m => m.Sessions.Single().EndReason == "logout" && !m.Sessions.Single().Subscribed), "the log out");
                 app.WaitFor(() => jukebox.Host.Hub.Conns.IsEmpty, "the notifications closed");
+            }
+        }
+
+        [Fact]
+        public void SignIn_AfterADemoSession_RunsOnTheMachine()
+        {
+            using (var jukebox = new JukeboxOnMachine())
+            using (var app = new AppOnDevice())
+            {
+                app.WaitForPage<LogInPage>();
+                app.SignIn("DEMO", "ATR");
+                app.WaitForShell();
+                SignOut(app);
+
+                app.SignIn("gerente", "gerente123");
+                app.WaitForShell();
+                AccountInfo open = jukebox.Read(m => m.NewCreditAccount(m.Accounts.Single(a => a.I.Alias == "BARRA|SILLA|2").I.Id, "BARRA|SILLA|2", "", "", 0));
+                app.WaitFor(() => app.GridRows().Any(r => r.Contains(open.Code)), "the account opened at the machine");
+                app.TapText(T("MainMenuOptionsMachines"));
+                app.WaitFor(() => ActiveMachine(app) == "Jukebox Barra 20481 - 127.0.0.1", "the machine active");
             }
         }
 

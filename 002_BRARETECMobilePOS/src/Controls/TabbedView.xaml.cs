@@ -73,13 +73,14 @@ namespace BRARETEC.Mobile.POS.Controls {
     }
 
     /// <summary>
-    /// Tells the screens of the shown views that they are unloaded and empties the view cache. It
-    /// then rebuilds one header per item and selects the first item, or null when the list is
+    /// Tells the screens of the shown views that they are unloaded and removes them with the view
+    /// cache. It then rebuilds one header per item and selects the first item, or null when the list is
     /// empty.
     /// </summary>
     private void SetItems() {
       NotifyUnLoadChildrensToViewModels();
       InitializeViewsCache();
+      ItemHostPanel.Children.Clear();
 
       TabsPanel.Children.Clear();
       if (ItemsSource == null) {
@@ -149,6 +150,10 @@ namespace BRARETEC.Mobile.POS.Controls {
     /// view. The selected item is matched by reference.
     /// </summary>
     private void SetSelectedItem(object itemToSelect) {
+      // Without items there is nothing to select yet; setting ItemsSource selects its first item.
+      if (ItemsSource == null)
+        return;
+
       IEnumerable<ISelectableItem> selectableItems = ItemsSource.OfType<ISelectableItem>();
 
       foreach (var item in selectableItems) {

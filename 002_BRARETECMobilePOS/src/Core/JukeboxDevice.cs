@@ -111,7 +111,7 @@ namespace BRARETEC.Mobile.POS.Core
         /// </summary>
         public override int GetHashCode()
         {
-            return this.IpAddress.GetHashCode();
+            return this.IpAddress.Trim().GetHashCode();
         }
 
 	}

@@ -103,8 +103,11 @@ namespace BRARETEC.Mobile.POS.Extensions
 							}
 							else
 							{
-								//We should not retry, set Exception
-								tcs.SetException(t.Exception);
+								//We should not retry: a cancelled task stays cancelled, else set Exception
+								if (t.IsCanceled)
+									tcs.SetCanceled();
+								else
+									tcs.SetException(t.Exception);
 							}
 						}
 						else

@@ -30,12 +30,14 @@ namespace BRARETEC.Mobile.POS.Infrastructure
                 // Set inside try and cleared in finally, so a faulted or cancelled task still
                 // re-enables the command.
                 m_isExecuting = true;
+                RaiseCanExecuteChanged();
 
                 await m_command();
             }
             finally
             {
                 m_isExecuting = false;
+                RaiseCanExecuteChanged();
             }
         }
     }

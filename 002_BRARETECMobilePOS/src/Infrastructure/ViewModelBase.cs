@@ -131,6 +131,9 @@ namespace BRARETEC.Mobile.POS.Infrastructure
         protected async void Close() {
             if (await CanClose()) {
                 await NavigationService.PopAsync();
+            } else {
+                // Closing was refused, so a later press asks again.
+                m_backPressed = false;
             }
         }
 
@@ -227,8 +230,8 @@ namespace BRARETEC.Mobile.POS.Infrastructure
                 AskToBack = false;
                 AskToBack = true;
             } else {
-                // Close is attempted at most once per model, so repeated taps cannot pop several
-                // pages. The flag is never cleared in this class.
+                // Close is attempted once per press until it is refused, so repeated taps cannot
+                // pop several pages. The flag is cleared only when CanClose refuses.
                 if (!m_backPressed) {
                     m_backPressed = true;
                     Close();

@@ -57,7 +57,7 @@ namespace BRARETEC.Mobile.POS.Models {
         /// Hashes only the amount, the same field that Equals compares.
         /// </summary>
         public override int GetHashCode() {
-            return Ammount.ToString().GetHashCode();
+            return Ammount.GetHashCode();
         }
 
         /// <summary>

@@ -65,13 +65,16 @@ namespace BRARETEC.Mobile.POS.Notifications
         public bool IsConnectedDevice(string ipAdress)
         {
             INotificationsHubProxy hubProxy = null;
-            if (m_proxies != null &&
-                m_proxies.TryGetValue(ipAdress, out hubProxy) &&
-                hubProxy.IsConnected)
+            lock (m_lock)
             {
-                return true;
+                if (m_proxies != null &&
+                    m_proxies.TryGetValue(ipAdress, out hubProxy) &&
+                    hubProxy.IsConnected)
+                {
+                    return true;
+                }
+                return false;
             }
-            return false;
         }
     }
 }

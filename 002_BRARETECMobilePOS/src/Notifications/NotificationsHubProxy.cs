@@ -202,7 +202,7 @@ namespace BRARETEC.Mobile.POS.Notifications
         {
             int reTry = 0;
             var notificationSourceUrl = NotificationsSourceUrlHttps;
-            bool tryHttp = false;
+            bool secondRound = false;
             while (!m_disconnected)
             {
                 try
@@ -215,15 +215,16 @@ namespace BRARETEC.Mobile.POS.Notifications
                     Logger.WriteError(ex, "Fail starting SignalR hub connection - Retry #{0}", reTry++);
                 }
 
-                //Try to connect in HTTP
+                // One more round, over https again: the notifications never fall back to
+                // unencrypted http.
                 if (reTry > HubConnectionMaxRetries)
                 {
-                    if (tryHttp)
+                    if (secondRound)
                         break;
 
-                    tryHttp = true;
+                    secondRound = true;
                     reTry = 0;
-                    notificationSourceUrl = NotificationsSourceUrlHttp;
+                    notificationSourceUrl = NotificationsSourceUrlHttps;
                 }
 
                 await Task.Delay(TimeSpan.FromSeconds(HubConnectionRetryDelaySeconds));

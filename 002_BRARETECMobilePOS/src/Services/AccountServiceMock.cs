@@ -134,9 +134,9 @@ namespace BRARETEC.Mobile.POS.Services
 
         public Task<AccountInfo> DepositDebitAccount(JukeboxDevice device, string code, decimal money)
         {
-            // Returns the matching prepaid account without changing its balance, or null if none
-            // match. SingleOrDefault throws if two prepaid accounts share the code.
-            return Task.FromResult(m_accounts.Where(x => x.Code == code && x.Type == AccountType.PrePay).SingleOrDefault());
+            // Returns the first matching prepaid account without changing its balance, or null if
+            // none match; two prepaid accounts may share a code.
+            return Task.FromResult(m_accounts.Where(x => x.Code == code && x.Type == AccountType.PrePay).FirstOrDefault());
         }
 
         public Task<AccountInfo> NewCreditAccount(JukeboxDevice device, Guid id, string alias, string subAlias, string customerId, string password, decimal creditLimit)

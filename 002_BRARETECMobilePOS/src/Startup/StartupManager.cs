@@ -63,6 +63,10 @@ namespace BRARETEC.Mobile.POS.Startup
                 
                 ContainerBuilder builder = new ContainerBuilder();
                 RegisterDependencies(builder);
+                // The app keeps its event aggregator, with its subscribers, and its initialized
+                // view locator.
+                builder.RegisterInstance(Container.Resolve<IEventAggregator>()).As<IEventAggregator>();
+                builder.RegisterInstance(Container.Resolve<IViewLocator>()).As<IViewLocator>();
                 builder.Update(Container, ContainerBuildOptions.IgnoreStartableComponents);
             }
             else

@@ -156,7 +156,12 @@ namespace BRARETEC.Mobile.POS.ViewModels
                         // given the unfiltered payload so that empty areas can still be found by
                         // name later.
                         var acounts = args.AcountsWithProblems.Where(e => e.Accounts.Count > 0).ToList();
-                        MergeVenueAreas(acounts, InternalVenueAreas);
+                        // Before the first load has set the list there is nothing to merge into;
+                        // that load brings the areas.
+                        if (InternalVenueAreas != null)
+                        {
+                            MergeVenueAreas(acounts, InternalVenueAreas);
+                        }
                         UpdateVenueAreasFullList(args.AcountsWithProblems);
                     }
                 }
@@ -496,7 +501,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
         private void UpdateSystemMessageInfo(SystemMessageInfo systemMessageInfo)
         {
             SystemMessageInfo = systemMessageInfo;
-            IsLockedInteraction = SystemMessageInfo != null && SystemMessageInfo.Category == SystemMessageCategory.None;
+            IsLockedInteraction = SystemMessageInfo != null && SystemMessageInfo.Category != SystemMessageCategory.None;
         }
 
         private ObservableCollection<VenueAreaItem> InternalVenueAreas 

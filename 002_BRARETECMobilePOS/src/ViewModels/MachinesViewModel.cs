@@ -59,12 +59,11 @@ namespace BRARETEC.Mobile.POS.ViewModels
 
         public MachinesViewModel()
         {
-            // The can-execute check casts the argument to SelectedItemChangedEventArgs, so it
-            // assumes a list selection event with a JukeboxDevice item.
+            // The can-execute check and the handler both get the selected JukeboxDevice.
             MachineSelectedCommand = new DelegateCommand<object>(OnMachineSelected, item =>
             {
-                JukeboxDevice device = (JukeboxDevice)((SelectedItemChangedEventArgs)item).SelectedItem;
-                return device.AuthenticationStatus == DeviceAuthenticationStatus.Authenticated;
+                JukeboxDevice device = item as JukeboxDevice;
+                return device != null && device.AuthenticationStatus == DeviceAuthenticationStatus.Authenticated;
             });
 
             RetryCommand = new DelegateCommand<object>(OnRetry);

@@ -370,6 +370,12 @@ namespace BRARETEC.Mobile.POS.ViewModels
         /// </summary>
         private void ChangePrepaidAccountsInformationVisibility(bool visible)
         {
+            // The screen may have been left (unloaded) before the hide timer fired.
+            if (PrepaidAccounts == null)
+            {
+                return;
+            }
+
             foreach (var item in PrepaidAccounts)
             {
                 // Accounts still inside their new-account highlight window keep their own

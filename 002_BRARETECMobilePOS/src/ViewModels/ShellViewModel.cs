@@ -181,6 +181,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
         void BuildTabs(PointOfSaleMode pointOfSaleMode)
         {
             var menu = new Collection<CommandItem>();
+            ModeScreenUnsupported = false;
 
             SecurityPolicies authorizedPolicies = DeviceDiscoveryService.ActiveDevice.AuthorizedPolicies;
 

@@ -186,7 +186,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                 // flag.
                 if (nextSelectedDevice != null && nextSelectedDevice.AuthenticationStatus == DeviceAuthenticationStatus.Authenticated)
                 {
-                    if (nextSelectedDevice.CoreSerial != DeviceDiscoveryService.ActiveDevice.CoreSerial || m_refresh)
+                    if (DeviceDiscoveryService.ActiveDevice == null || nextSelectedDevice.CoreSerial != DeviceDiscoveryService.ActiveDevice.CoreSerial || m_refresh)
                     {
                         // Hands the service its own instance rather than the clone the list bound
                         // to.

@@ -29,15 +29,16 @@ namespace BRARETEC.Mobile.POS.Views
 
         protected override void OnChildAdded(Element child)
         {
-            base.OnChildAdded(child);
-
             var pageBase = child as PageBase;
             if (pageBase != null)
             {
                 // Pages without a ViewModelBase binding context get no entry, and their
-                // descendants' view models are then ignored.
+                // descendants' view models are then ignored. The page is mapped before the base
+                // call raises DescendantAdded for the views it already holds.
                 this.AddPageToMap(pageBase);
             }
+
+            base.OnChildAdded(child);
         }
 
         protected override void OnChildRemoved(Element child, int oldLogicalIndex)

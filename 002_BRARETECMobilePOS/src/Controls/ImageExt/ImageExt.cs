@@ -57,7 +57,7 @@ namespace BRARETEC.Mobile.POS.Controls.ImageExt
 		/// </summary>
 		private void OnTapGestureRecognizerTapped (object sender, EventArgs e)
 		{
-			if (TapOneCommand != null && TapOneCommand.CanExecute(e))
+			if (TapOneCommand != null && TapOneCommand.CanExecute(this))
 			{
 				TapOneCommand.Execute(this);
 			} 

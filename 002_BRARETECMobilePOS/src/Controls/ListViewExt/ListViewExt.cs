@@ -28,7 +28,7 @@ namespace BRARETEC.Mobile.POS.Controls.ListViewExt
 		/// changes nothing.
 		/// </summary>
 		void ListViewExt_ItemSelected (object sender, SelectedItemChangedEventArgs e) {
-			if (e.SelectedItem != null && ItemClickCommand != null && ItemClickCommand.CanExecute((object)e))
+			if (e.SelectedItem != null && ItemClickCommand != null && ItemClickCommand.CanExecute(e.SelectedItem))
 			{
 				ItemClickCommand.Execute(e.SelectedItem);
 				return;
