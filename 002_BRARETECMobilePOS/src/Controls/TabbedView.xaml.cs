@@ -74,8 +74,8 @@ namespace BRARETEC.Mobile.POS.Controls {
 
     /// <summary>
     /// Tells the screens of the shown views that they are unloaded and removes them with the view
-    /// cache. It then rebuilds one header per item and selects the first item, or null when the list is
-    /// empty.
+    /// cache. It then rebuilds one header per item and selects the first item, or null when the
+    /// list is empty.
     /// </summary>
     private void SetItems() {
       NotifyUnLoadChildrensToViewModels();
