@@ -27,7 +27,7 @@ namespace BRARETEC.Mobile.POS.Tests
         }
 
         /// <summary>Opens a postpaid account on the place at the machine (as another cashier would).</summary>
-        static AccountInfo OpenAt(Machine m, string alias) => m.NewCreditAccount(m.Accounts.Single(a => a.I.Alias == alias).I.Id, alias, "", "", 0);
+        internal static AccountInfo OpenAt(Machine m, string alias) => m.NewCreditAccount(m.Accounts.Single(a => a.I.Alias == alias).I.Id, alias, "", "", 0);
 
         static void OpenTab(AppOnDevice app, string tab)
         {

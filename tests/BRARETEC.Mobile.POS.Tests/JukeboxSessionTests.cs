@@ -238,7 +238,7 @@ namespace BRARETEC.Mobile.POS.Tests
 
                 app.SignIn("gerente", "gerente123");
                 app.WaitForShell();
-                AccountInfo open = jukebox.Read(m => m.NewCreditAccount(m.Accounts.Single(a => a.I.Alias == "BARRA|SILLA|2").I.Id, "BARRA|SILLA|2", "", "", 0));
+                AccountInfo open = jukebox.Read(m => JukeboxAccountTests.OpenAt(m, "BARRA|SILLA|2"));
                 app.WaitFor(() => app.GridRows().Any(r => r.Contains(open.Code)), "the account opened at the machine");
                 app.TapText(T("MainMenuOptionsMachines"));
                 app.WaitFor(() => ActiveMachine(app) == "Jukebox Barra 20481 - 127.0.0.1", "the machine active");

@@ -19,7 +19,6 @@ namespace BRARETEC.Mobile.POS.Notifications
         // Set by DisconnectFromDevice: a reconnection under way stops at its next try.
         private bool m_disconnected;
         
-        private const string NotificationsSourceUrlHttp = "http://{0}:47779";
         private const string NotificationsSourceUrlHttps = "https://{0}:47779";
         private const int HubConnectionRetryDelaySeconds = 2;
         private const int HubConnectionMaxRetries = 2;
@@ -224,7 +223,6 @@ namespace BRARETEC.Mobile.POS.Notifications
 
                     secondRound = true;
                     reTry = 0;
-                    notificationSourceUrl = NotificationsSourceUrlHttps;
                 }
 
                 await Task.Delay(TimeSpan.FromSeconds(HubConnectionRetryDelaySeconds));

@@ -84,6 +84,12 @@ namespace BRARETEC.Mobile.POS.Shared.Services
             {
                 lock (m_lock)
                 {
+                    // A signal left by an earlier discovery that nobody waited for must not
+                    // release a wait on the one starting now.
+                    if (value == DiscoverSatus.Discovering)
+                    {
+                        m_eventDeviceDiscovery.Reset();
+                    }
                     m_discoverSatus = value;
                 }
             }
@@ -223,8 +229,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
                             {
                                 return discoverResult = DiscoverResult.OperationInvalid;
                             }
-                            m_eventDeviceDiscovery.Reset();
-                            m_discoverSatus = DiscoverSatus.Discovering;
+                            DiscoverSatus = DiscoverSatus.Discovering;
                         }
                         break;
                 }
@@ -288,13 +293,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
 
         async Task<bool> DiscoverDevicesInternal(DiscoverMode discoveryMode, DiscoverDevicesContext discoverDevicesContext)
         {
-            lock (m_lock)
-            {
-                // A signal left by an earlier discovery that nobody waited for must not release
-                // a wait on this one.
-                m_eventDeviceDiscovery.Reset();
-                m_discoverSatus = DiscoverSatus.Discovering;
-            }
+            DiscoverSatus = DiscoverSatus.Discovering;
 
             m_discoverMode = discoveryMode;
 
