@@ -30,11 +30,11 @@ namespace BRARETEC.Foundation.AccessControl
 
             // Uses as, so subclasses of Faculty can compare equal, unlike Profile, which requires
             // the exact type.
-            var temp = obj as Faculty;
-            if ( temp == null )
+            var other = obj as Faculty;
+            if ( other == null )
                 return false;
 
-            return temp.Id == Id;
+            return other.Id == Id;
         }
 
         public override int GetHashCode()

@@ -32,8 +32,8 @@ namespace BRARETEC.Foundation.AccessControl
             //Check for null and compare run-time types.
             if (obj == null || GetType() != obj.GetType()) return false;
 
-            Profile p = (Profile)obj;
-            return (Id == p.Id);
+            Profile other = (Profile)obj;
+            return (Id == other.Id);
         }
 
         public override int GetHashCode()

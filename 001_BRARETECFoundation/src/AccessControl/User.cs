@@ -45,12 +45,12 @@ namespace BRARETEC.Foundation.AccessControl
             }
             // A subclass instance also passes this cast, so it can equal a plain User with the
             // same Id.
-            User f = obj as User;
-            if (f == null)
+            User other = obj as User;
+            if (other == null)
             {
                 return false;
             }
-            return f.Id == Id;
+            return other.Id == Id;
         }
 
         /// <summary>
