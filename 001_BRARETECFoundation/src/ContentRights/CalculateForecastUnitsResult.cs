@@ -19,9 +19,9 @@ namespace BRARETEC.Foundation.ContentRights
         public int SuggestedUnits { get; set; }
         public ForecastUnitsResult Result { get; set; }
 
-        public static implicit operator CalculateForecastUnitsResult(ForecastUnitsResult r)
+        public static implicit operator CalculateForecastUnitsResult(ForecastUnitsResult result)
         {
-            return new CalculateForecastUnitsResult(r);
+            return new CalculateForecastUnitsResult(result);
         }
     }
 }
