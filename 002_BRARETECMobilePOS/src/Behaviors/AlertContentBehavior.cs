@@ -242,7 +242,7 @@ namespace BRARETEC.Mobile.POS.Behaviors
 		private void ExecuteCommand ( AlertCommandOption result)
 		{			
 			// The first entry in Commands whose Result is the answer wins.
-			var command = Commands.Cast<AlertCommand>().FirstOrDefault(c => c.Result == result);
+			var command = Commands.FirstOrDefault(c => c.Result == result);
 			if (command != null && command.Command!= null )
 			{
 				ExecuteCommand(command.Command, command.CommandParameter);

@@ -10,7 +10,7 @@ namespace BRARETEC.Mobile.POS.Controls {
 
     #region Dependency Properties
 
-    public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create<TabbedView, IList>(p => p.ItemsSource, default(IList), BindingMode.OneWay, null, propertyChanged: (bindable, oldValue, newValue) => TabbedView.ItemsSourceChanged(bindable, (IList)oldValue, (IList)newValue));
+    public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create<TabbedView, IList>(p => p.ItemsSource, default(IList), BindingMode.OneWay, null, propertyChanged: (bindable, oldValue, newValue) => TabbedView.ItemsSourceChanged(bindable, oldValue, newValue));
 
     public IList ItemsSource {
       get { return (IList)GetValue(ItemsSourceProperty); }
@@ -89,7 +89,7 @@ namespace BRARETEC.Mobile.POS.Controls {
 
       // ItemTemplate must already be set and must produce a View, because every header is built
       // from it.
-      foreach (var item in (IEnumerable)ItemsSource) {
+      foreach (var item in ItemsSource) {
         TabsPanel.Children.Add(GetItemView(item));
       }
 
