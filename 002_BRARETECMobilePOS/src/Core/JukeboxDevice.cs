@@ -94,15 +94,15 @@ namespace BRARETEC.Mobile.POS.Core
             {
                 return false;
             }
-            JukeboxDevice tar = obj as JukeboxDevice;
-            if (tar == null)
+            JukeboxDevice other = obj as JukeboxDevice;
+            if (other == null)
             {
                 return false;
             }
             else
             {
                 // Only IpAddress is compared, ignoring surrounding whitespace.
-                return tar.IpAddress.Trim() == this.IpAddress.Trim();
+                return other.IpAddress.Trim() == this.IpAddress.Trim();
             }
         }
         /// <summary>
