@@ -176,18 +176,18 @@ namespace BRARETEC.Mobile.POS.Behaviors
 		{
 			ILocalizationService localizationService = ServiceLocator.Resolve<ILocalizationService> ();
 
-			var contentMemo = GetConfirmationTitleAndContent ();
+			var titleAndContent = GetConfirmationTitleAndContent ();
 
 			//As support argument, unrestriced format parameters
 			string content;
 			if (AlertContentParameters != null) {
 				if (AlertContentParameters is object[]) {
-					content = string.Format (localizationService.GetCurrentUICultureInfo(), contentMemo.Item2, (object[])AlertContentParameters);
+					content = string.Format (localizationService.GetCurrentUICultureInfo(), titleAndContent.Item2, (object[])AlertContentParameters);
 				} else { //object				
-					content = string.Format(localizationService.GetCurrentUICultureInfo(), contentMemo.Item2, AlertContentParameters);
+					content = string.Format(localizationService.GetCurrentUICultureInfo(), titleAndContent.Item2, AlertContentParameters);
 				}
 			} else {
-				content = contentMemo.Item2;
+				content = titleAndContent.Item2;
 			}
 
 			var dialogsService = UserDialogs.Instance;
@@ -201,7 +201,7 @@ namespace BRARETEC.Mobile.POS.Behaviors
 			     AlertOptions == AlertCommandOption.Retry
 			) {
 				await dialogsService.AlertAsync (new AlertConfig {
-					Title = contentMemo.Item1,
+					Title = titleAndContent.Item1,
 					Message = content,
 					OkText = Resources.Strings.ResourceManager.GetString(string.Format("AlertCommand_{0}",AlertOptions), localizationService.GetCurrentUICultureInfo())
 				});
@@ -209,7 +209,7 @@ namespace BRARETEC.Mobile.POS.Behaviors
 				ExecuteCommand(AlertOptions);
 			} else if (AlertOptions == AlertCommandOption.OKCancel) {
 				var result = await dialogsService.ConfirmAsync (new ConfirmConfig {
-					Title = contentMemo.Item1,
+					Title = titleAndContent.Item1,
 					Message = content,
 					OkText = Resources.Strings.AlertCommand_OK,
 					CancelText = Resources.Strings.AlertCommand_Cancel
@@ -220,7 +220,7 @@ namespace BRARETEC.Mobile.POS.Behaviors
 				ExecuteCommand (result ? AlertCommandOption.OK : AlertCommandOption.Cancel);
 			} else if (AlertOptions == AlertCommandOption.YesNo) {
 				var result = await dialogsService.ConfirmAsync (new ConfirmConfig{
-					Title = contentMemo.Item1,
+					Title = titleAndContent.Item1,
 					Message = content,
 					OkText = Resources.Strings.AlertCommand_Yes,
 					CancelText = Resources.Strings.AlertCommand_No
@@ -229,7 +229,7 @@ namespace BRARETEC.Mobile.POS.Behaviors
 				ExecuteCommand (result ? AlertCommandOption.Yes : AlertCommandOption.No);
 			} else if (AlertOptions == AlertCommandOption.RetryCancel) {
 				var result = await dialogsService.ConfirmAsync (new ConfirmConfig {
-					Title = contentMemo.Item1,
+					Title = titleAndContent.Item1,
 					Message = content,
 					OkText = Resources.Strings.AlertCommand_Retry,
 					CancelText = Resources.Strings.AlertCommand_Cancel
