@@ -15,9 +15,9 @@ namespace BRARETEC.Mobile.POS.Markup
         /// </summary>
         public object ProvideValue(IServiceProvider serviceProvider)
         {
-            var viewModelLocator = BRARETEC.Mobile.POS.Infrastructure.ServiceLocator.Resolve<IViewLocator>();
+            var viewLocator = BRARETEC.Mobile.POS.Infrastructure.ServiceLocator.Resolve<IViewLocator>();
 
-            var view = viewModelLocator.ResolveViewAndViewModel(Page, null);
+            var view = viewLocator.ResolveViewAndViewModel(Page, null);
 
             return view;
         }
