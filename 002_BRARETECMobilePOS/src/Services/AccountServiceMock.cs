@@ -37,8 +37,8 @@ namespace BRARETEC.Mobile.POS.Services
             m_venueAreaInfos = new List<VenueAreaInfo>();
             // This must run after m_accounts is filled, because the area copies its post-pay
             // accounts and its count from that list.
-            VenueAreaInfo venueAreaInfo0 = BuildVenueAreaInfo();
-            m_venueAreaInfos.Add(venueAreaInfo0);
+            VenueAreaInfo venueAreaInfo = BuildVenueAreaInfo();
+            m_venueAreaInfos.Add(venueAreaInfo);
         }
 
         private VenueAreaInfo BuildVenueAreaInfo()
@@ -86,7 +86,7 @@ namespace BRARETEC.Mobile.POS.Services
         /// </summary>
         private List<AccountInfo> BuildAccounts(AccountState state, AccountType accountType, AccountPermanency accountPermanency, int numAccounts, AccountState accountState, string area, string place)
         {
-            List<AccountInfo> prepayAccounts = new List<AccountInfo>();
+            List<AccountInfo> accounts = new List<AccountInfo>();
             // This local generator is seeded 200 on every call, so each batch gets the same
             // sequence of balances, from 20 to 199.
             Random rand = new Random(200);
@@ -97,19 +97,19 @@ namespace BRARETEC.Mobile.POS.Services
             while (this.ordinal <= lastOrdinal)
 	        {
 		        AccountInfo accountInfo = BuildAccountInfo(ordinal, accountType, accountPermanency, rand.Next(180) + 20, accountState, area, place);
-                prepayAccounts.Add(accountInfo);
+                accounts.Add(accountInfo);
                 ordinal++;
 	        }
 
-            return prepayAccounts;
+            return accounts;
         }
 
         private List<AccountInfo> BuildPostPayAccounts()
         {
             List<AccountInfo> accountList = new List<AccountInfo>();
-            List<AccountInfo> prepayAccounts = BuildAccounts(AccountState.Open, AccountType.PostPay, AccountPermanency.Permanent, 30, AccountState.Open, DefaultAreaName, DefaultPlaceName);
+            List<AccountInfo> openAccounts = BuildAccounts(AccountState.Open, AccountType.PostPay, AccountPermanency.Permanent, 30, AccountState.Open, DefaultAreaName, DefaultPlaceName);
             List<AccountInfo> closedAccounts = BuildAccounts(AccountState.Closed, AccountType.PostPay, AccountPermanency.Permanent, 10, AccountState.Closed, DefaultAreaName, DefaultPlaceName);
-            accountList.AddRange(prepayAccounts);
+            accountList.AddRange(openAccounts);
             accountList.AddRange(closedAccounts);
             return accountList;
         }
@@ -117,9 +117,9 @@ namespace BRARETEC.Mobile.POS.Services
         private List<AccountInfo> BuildPrepaidAccounts()
         {
             List<AccountInfo> accountList = new List<AccountInfo>();
-            List<AccountInfo> prepayAccounts = BuildAccounts(AccountState.Open, AccountType.PrePay, AccountPermanency.Permanent, 30, AccountState.Open, DefaultAreaName, DefaultPlaceName);
+            List<AccountInfo> openAccounts = BuildAccounts(AccountState.Open, AccountType.PrePay, AccountPermanency.Permanent, 30, AccountState.Open, DefaultAreaName, DefaultPlaceName);
             List<AccountInfo> closedAccounts = BuildAccounts(AccountState.Closed, AccountType.PrePay, AccountPermanency.Permanent, 10, AccountState.Closed, DefaultAreaName, DefaultPlaceName);
-            accountList.AddRange(prepayAccounts);
+            accountList.AddRange(openAccounts);
             accountList.AddRange(closedAccounts);
             return accountList;
         }
