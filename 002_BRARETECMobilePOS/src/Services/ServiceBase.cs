@@ -45,7 +45,7 @@ namespace BRARETEC.Mobile.POS.Services
             Exception exception = null;
 
             bool isRetry = false;
-            var encounteredModes = DiscoverResult.None;
+            var discoverResult = DiscoverResult.None;
             for (int retryCount = 0; retryCount < LimitAttempts; retryCount++)
             {
                 try
@@ -54,9 +54,9 @@ namespace BRARETEC.Mobile.POS.Services
                     {
                         // Rediscovery happens only before the second and third attempts. The first
                         // attempt uses the None mode set above.
-                        encounteredModes = await ServiceLocator.Resolve<IDeviceDiscoveryService>().DiscoverDevices(DiscoverMode.OnlyCoreSerial);
+                        discoverResult = await ServiceLocator.Resolve<IDeviceDiscoveryService>().DiscoverDevices(DiscoverMode.OnlyCoreSerial);
                     }
-                    if (encounteredModes.HasFlag(DiscoverResult.Authenticated) || encounteredModes == DiscoverResult.None)
+                    if (discoverResult.HasFlag(DiscoverResult.Authenticated) || discoverResult == DiscoverResult.None)
                     {
                         return await asynchCallback();
                     }
