@@ -191,16 +191,16 @@ namespace BRARETEC.Mobile.POS.Infrastructure
 
             // NameSpace.Views.[CategoryName.]ViewName + ViewSuffix -> NameSpace.ViewModels.[CategoryName.]ViewName + ViewModelSuffix
             var viewModelName = viewType.FullName.Replace(viewsPrefix, viewModelsPrefix);
-            var viewClassName = viewModelName + ViewModelSuffix;
-            var viewModelType = assembly.GetType(viewClassName);
+            var viewModelTypeName = viewModelName + ViewModelSuffix;
+            var viewModelType = assembly.GetType(viewModelTypeName);
 
             if (viewModelType != null)
             {
                 return viewModelType;
             }
 
-            viewClassName = viewModelName.Remove(viewModelName.Length - viewSuffix.Length) + ViewModelSuffix;
-            return assembly.GetType(viewClassName);
+            viewModelTypeName = viewModelName.Remove(viewModelName.Length - viewSuffix.Length) + ViewModelSuffix;
+            return assembly.GetType(viewModelTypeName);
         }
 
         /// <summary>
