@@ -52,12 +52,12 @@ namespace BRARETEC.Mobile.POS.Models
             // value "B" gives key "AB".
             var message = string.Format("{0}{1}", msgCategory, msg.ToString());
 
-            var allMessage = Resources.Strings.ResourceManager.GetString(message, localizationService.GetCurrentUICultureInfo());
+            var localizedMessage = Resources.Strings.ResourceManager.GetString(message, localizationService.GetCurrentUICultureInfo());
 
             // If the resource is missing or empty, the key itself is shown, so an untranslated
             // entry appears as the raw key instead of blank.
-            if (!string.IsNullOrEmpty(allMessage))
-                return allMessage;
+            if (!string.IsNullOrEmpty(localizedMessage))
+                return localizedMessage;
             else
                 return message;
 

@@ -54,12 +54,12 @@ namespace BRARETEC.Mobile.POS.Models
             // gives key "AB".
             var message = string.Format("{0}{1}", msgCategory, msg.ToString());
 
-            var allMessage = Resources.Strings.ResourceManager.GetString(message, localizationService.GetCurrentUICultureInfo());
+            var localizedMessage = Resources.Strings.ResourceManager.GetString(message, localizationService.GetCurrentUICultureInfo());
 
             // If there is no resource text, the key itself is returned, so the title is never null
             // for an enum.
-            if (!string.IsNullOrEmpty(allMessage))
-                return allMessage;
+            if (!string.IsNullOrEmpty(localizedMessage))
+                return localizedMessage;
             else
                 return message;
 
