@@ -155,12 +155,12 @@ namespace BRARETEC.Mobile.POS.ViewModels
                         // Only non-empty areas are merged onto the screen. The full list below is
                         // given the unfiltered payload so that empty areas can still be found by
                         // name later.
-                        var acounts = args.AcountsWithProblems.Where(e => e.Accounts.Count > 0).ToList();
+                        var nonEmptyAreas = args.AcountsWithProblems.Where(e => e.Accounts.Count > 0).ToList();
                         // Before the first load has set the list there is nothing to merge into;
                         // that load brings the areas.
                         if (InternalVenueAreas != null)
                         {
-                            MergeVenueAreas(acounts, InternalVenueAreas);
+                            MergeVenueAreas(nonEmptyAreas, InternalVenueAreas);
                         }
                         UpdateVenueAreasFullList(args.AcountsWithProblems);
                     }
