@@ -246,8 +246,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
 
             try
             {
-                var receivedResults = await udpReceiver.ReceiveAsync();
-                var receivedResult = receivedResults;
+                var receivedResult = await udpReceiver.ReceiveAsync();
 
                 Logger.WriteInformation("Processing answer from device");
 
