@@ -319,17 +319,17 @@ namespace BRARETEC.Mobile.POS.Shared.Services
 
         async Task<bool> VerifyActiveSession(JukeboxDevice device)
         {
-             JukeboxDevice d = null;
-             if (m_devicesMap.TryGetValue(device.CoreSerial, out d))
+             JukeboxDevice cachedDevice = null;
+             if (m_devicesMap.TryGetValue(device.CoreSerial, out cachedDevice))
              {
                 if(!NotificationsHubManager.IsConnectedDevice(device.IpAddress))
                     return false;
 
-                if (await AuthenticationService.VerifyActiveSession(d))
+                if (await AuthenticationService.VerifyActiveSession(cachedDevice))
                 {
                     // The session goes on, so the device keeps its token and rights.
-                    device.Token = d.Token;
-                    device.AuthorizedPolicies = d.AuthorizedPolicies;
+                    device.Token = cachedDevice.Token;
+                    device.AuthorizedPolicies = cachedDevice.AuthorizedPolicies;
                     return true;
                 }
 
