@@ -234,9 +234,9 @@ namespace BRARETEC.Mobile.POS.Shared.Services
                         break;
                 }
 
-                var discover = await DiscoverDevicesInternal(discoveryMode, m_discoverDevicesContext);
+                var authenticated = await DiscoverDevicesInternal(discoveryMode, m_discoverDevicesContext);
 
-                discoverResult = GetDiscoverResult(discover);
+                discoverResult = GetDiscoverResult(authenticated);
             }
             catch (Exception ex)
             {
@@ -463,7 +463,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
         /// ThereAuthenticatedDevices | Authenticated. An empty list gives
         /// NotMachinesFound plus the success or failure flag.
         /// </summary>
-        DiscoverResult GetDiscoverResult(bool discover)
+        DiscoverResult GetDiscoverResult(bool authenticated)
         {
             DiscoverResult discoverResult = DiscoverResult.None;
 
@@ -491,7 +491,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
                 }
             }
 
-            discoverResult |= discover ? DiscoverResult.Authenticated : DiscoverResult.UnAuthenticated;
+            discoverResult |= authenticated ? DiscoverResult.Authenticated : DiscoverResult.UnAuthenticated;
 
             return discoverResult;
         }
@@ -609,11 +609,11 @@ namespace BRARETEC.Mobile.POS.Shared.Services
             {
                 // The serials are copied first because the cached list is modified inside the
                 // loop.
-                var listDevices = DevicesDiscovered.Select(x => x.CoreSerial).ToList();
+                var coreSerials = DevicesDiscovered.Select(x => x.CoreSerial).ToList();
 
                 var mapJukeboxDevices = new ConcurrentDictionary<int, JukeboxDevice>(DevicesDiscovered.ToDictionary(key => key.CoreSerial));
 
-                foreach (var coreSerial in listDevices)
+                foreach (var coreSerial in coreSerials)
                 {
                     if (!devicesMapLastDiscoverd.ContainsKey(coreSerial))
                     {
@@ -646,10 +646,10 @@ namespace BRARETEC.Mobile.POS.Shared.Services
         /// </summary>
         bool AddAndUpdateDevices(ConcurrentDictionary<int, JukeboxDevice> newDevicesMap)
         {
-            var randomChanged = false;
+            var deviceAdded = false;
 
             if (newDevicesMap == null)
-            { return randomChanged; }
+            { return deviceAdded; }
 
             var mapJukeboxDevices = new ConcurrentDictionary<int, JukeboxDevice>(DevicesDiscovered.ToDictionary(key => key.CoreSerial));
 
@@ -665,7 +665,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
                 {
                     AddDeviceToCache(item.Value);
 
-                    randomChanged = true;
+                    deviceAdded = true;
                 }
 
                 // The active device may be a separate instance from the cached one, so it is
@@ -675,7 +675,7 @@ namespace BRARETEC.Mobile.POS.Shared.Services
                     UpadateDevice(item.Value, m_activeDevice);
                 }
             }
-            return randomChanged;
+            return deviceAdded;
         }
 
         /// <summary>
