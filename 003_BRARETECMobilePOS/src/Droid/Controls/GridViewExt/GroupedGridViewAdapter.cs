@@ -118,10 +118,10 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
         /// </summary>
         void INotifyItemChanged.NotifyItemChanged(object item, string propertyName)
         {
-            var targetItem = GetIndexOfItem(item);
-            if (targetItem > -1)
+            var index = GetIndexOfItem(item);
+            if (index > -1)
             {
-                NotifyItemChanged(targetItem);
+                NotifyItemChanged(index);
             }
         }
 

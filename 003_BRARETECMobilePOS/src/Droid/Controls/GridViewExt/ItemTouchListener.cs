@@ -119,7 +119,7 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
         {
         }
 
-        public void OnRequestDisallowInterceptTouchEvent(bool p0)
+        public void OnRequestDisallowInterceptTouchEvent(bool disallowIntercept)
         {
         }
 
@@ -134,10 +134,10 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt
                 return false;
             // This is the layout position, not the adapter position, so it can differ from the
             // adapter while changes are still pending.
-            int childAdapterPosition = m_recyclerView.GetChildLayoutPosition(childViewUnder);
-            if (m_itemTouchListener.CanItemTouch(m_recyclerView, childAdapterPosition))
+            int childLayoutPosition = m_recyclerView.GetChildLayoutPosition(childViewUnder);
+            if (m_itemTouchListener.CanItemTouch(m_recyclerView, childLayoutPosition))
             {
-                m_itemTouchListener.OnItemTouch(m_recyclerView, childViewUnder, childAdapterPosition, gestureEvent);
+                m_itemTouchListener.OnItemTouch(m_recyclerView, childViewUnder, childLayoutPosition, gestureEvent);
                 childViewUnder.Pressed = false;
                 childViewUnder.Selected = false;
                 return true;
