@@ -20,7 +20,7 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt.CustomViewHolder
         private TextView m_date;
         private TextView m_dateDay;
         private TextView m_code;
-        private TextView m_type;
+        private TextView m_accountLabel;
         private TextView m_areaName;
         private TextView m_areaNameLabel;
         private TextView m_placeName;
@@ -33,7 +33,7 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt.CustomViewHolder
         {
             m_date = itemView.FindViewById<TextView>(Resource.Id.textViewDate);
             m_code = itemView.FindViewById<TextView>(Resource.Id.textViewCode);
-            m_type = itemView.FindViewById<TextView>(Resource.Id.textView1);
+            m_accountLabel = itemView.FindViewById<TextView>(Resource.Id.textView1);
             m_areaName = itemView.FindViewById<TextView>(Resource.Id.textViewAreaName);
             m_placeName = itemView.FindViewById<TextView>(Resource.Id.textViewPlaceName);
             m_areaNameLabel = itemView.FindViewById<TextView>(Resource.Id.textViewAreaNameLabel);
@@ -71,7 +71,7 @@ namespace BRARETEC.Mobile.POS.Droid.Controls.GridViewExt.CustomViewHolder
             m_areaNameLabel.Text = Strings.DetailSaleCashierLayout_Area;
             m_placeNameLabel.Text = Strings.DetailSaleCashierLayout_Place;
             m_ammountLabel.Text = Strings.DetailSaleCashierLayout_Sales;
-            m_type.Text = Strings.DetailSaleCashierLayout_Account;
+            m_accountLabel.Text = Strings.DetailSaleCashierLayout_Account;
             // Any account type other than PostPay, including unknown ones, gets the prepaid text
             // and green badge.
             if (DataItem.AccountType == AccountType.PostPay)
