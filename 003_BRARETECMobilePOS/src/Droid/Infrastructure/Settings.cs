@@ -25,13 +25,13 @@ namespace BRARETEC.Mobile.POS.Droid.Infrastructure
 		{
 			lock (m_locker)
 			{
-				var typeCode = typeof (T);
-				if (typeCode.IsGenericType && typeCode.GetGenericTypeDefinition() == typeof (Nullable<>))
+				var valueType = typeof (T);
+				if (valueType.IsGenericType && valueType.GetGenericTypeDefinition() == typeof (Nullable<>))
 				{
-					typeCode = Nullable.GetUnderlyingType(typeCode);
+					valueType = Nullable.GetUnderlyingType(valueType);
 				}
 
-				return InternalAddOrUpdateValue(key, value, Type.GetTypeCode(typeCode));
+				return InternalAddOrUpdateValue(key, value, Type.GetTypeCode(valueType));
 			}
 		}
 
@@ -65,15 +65,15 @@ namespace BRARETEC.Mobile.POS.Droid.Infrastructure
 		/// </summary>
 		private T InternalGetValueOrDefault<T>(ISharedPreferences sharedPreferences, string key, T defaultValue)
 		{
-			var typeCode = typeof(T);
-			if (typeCode.IsGenericType && typeCode.GetGenericTypeDefinition() == typeof(Nullable<>))
+			var valueType = typeof(T);
+			if (valueType.IsGenericType && valueType.GetGenericTypeDefinition() == typeof(Nullable<>))
 			{
-				typeCode = Nullable.GetUnderlyingType(typeCode);
+				valueType = Nullable.GetUnderlyingType(valueType);
 			}
 
 			object value = null;
 
-			switch (Type.GetTypeCode(typeCode))
+			switch (Type.GetTypeCode(valueType))
 			{
 				case TypeCode.String:
 					// Convert.ToString turns a null default into an empty string, so a missing
@@ -117,14 +117,14 @@ namespace BRARETEC.Mobile.POS.Droid.Infrastructure
 				case TypeCode.DateTime:
 					// -1 marks a missing key. Ticks restore the value, but new DateTime(ticks)
 					// comes back with DateTimeKind.Unspecified.
-					var stringDateTime = sharedPreferences.GetLong(key, -1);
-					if(stringDateTime == -1) value = defaultValue;
-					else value = new DateTime(stringDateTime);
+					var ticks = sharedPreferences.GetLong(key, -1);
+					if(ticks == -1) value = defaultValue;
+					else value = new DateTime(ticks);
 					break;
 
 				default:
 					// Types other than the ones listed are rejected on both read and write.
-					throw new ArgumentException(String.Format("Value of type {0} is not supported.", typeCode.Name));
+					throw new ArgumentException(String.Format("Value of type {0} is not supported.", valueType.Name));
 			}
 
 			if (value == null)
