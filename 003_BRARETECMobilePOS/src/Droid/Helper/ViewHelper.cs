@@ -27,9 +27,9 @@ namespace BRARETEC.Mobile.POS.Droid.Helper {
     /// </summary>
     public static int FindResource<T>(string resourceName) {
       if(!String.IsNullOrEmpty(resourceName)) {
-        FieldInfo fieldValue = typeof(T).GetField(resourceName);
-        if(fieldValue != null) {
-          return (int)fieldValue.GetRawConstantValue();
+        FieldInfo field = typeof(T).GetField(resourceName);
+        if(field != null) {
+          return (int)field.GetRawConstantValue();
         }
       }
 
