@@ -80,9 +80,9 @@ namespace BRARETEC.Mobile.POS.Shared.Infrastructure
         /// </summary>
         private bool IsGetVerb(string action)
         {
-            foreach (var g in ValidGetVerbs)
+            foreach (var verb in ValidGetVerbs)
             {
-                if (action.StartsWith (g))
+                if (action.StartsWith (verb))
                     return true;
             }
             return false;
