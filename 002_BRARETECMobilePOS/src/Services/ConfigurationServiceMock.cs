@@ -63,7 +63,7 @@ namespace BRARETEC.Mobile.POS.Services
 
         public Task<PointOfSaleMode> GetPointOfSaleMode(JukeboxDevice device)
         {
-            // Bartender-controlled mode is fixed, so only that flow can be tried offline.
+            // Mixed mode is fixed, so only that flow can be tried offline.
             return Task.FromResult(PointOfSaleMode.Mixed);
         }
     }

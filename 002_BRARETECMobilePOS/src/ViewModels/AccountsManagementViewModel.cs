@@ -456,11 +456,11 @@ namespace BRARETEC.Mobile.POS.ViewModels
 
             if (m_currentPospaidAccount != null)
             {
-                // Only Disputed, NotAssigned, OutOfRange and OnHold are handled here. Any other
+                // Only Closed, Available, Open and NotPaid are handled here. Any other
                 // state returns without changing the page.
                 switch (m_currentPospaidAccount.State)
                 {
-                    // Disputed accounts take no action on selection.
+                    // Closed accounts take no action on selection.
                     case AccountState.Closed:
                         return;
 
@@ -468,7 +468,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                         this.IsConfirmingPostPaidAccountCreation = true;
                         return;
 
-                    // OutOfRange is the state given to a newly created account (see
+                    // Open is the state given to a newly created account (see
                     // OnPostpaidAccountCreation), so this is the menu for an open account.
                     case AccountState.Open:
                         // The menu is rebuilt on every selection, so the View/Hide code label
@@ -477,7 +477,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                         this.AskOpenPostPaidAcountsOptions = true;
                         return;
 
-                    // Only OnHold falls through to the closure confirmation below; every other
+                    // Only NotPaid falls through to the closure confirmation below; every other
                     // case returns before it.
                     case AccountState.NotPaid:
                         break;
@@ -485,7 +485,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                     default:
                         return;
                 }
-                // Reached only from the OnHold case.
+                // Reached only from the NotPaid case.
                 this.IsConfirmingPostPaidAccountClosure = true;
             }
         }
@@ -647,7 +647,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
             }
 
             account.Id = accountInfo.Id;
-            // OutOfRange is the state that makes selection offer the pay/close menu.
+            // Open is the state that makes selection offer the pay/close menu.
             account.State = AccountState.Open; //// Default state for created account.
             account.Code = accountInfo.Code;
             account.Balance = accountInfo.Balance;
@@ -997,7 +997,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
 
 
             // The consumption report is added only when the active device authorizes
-            // ReportOperational.
+            // AccountConsumptionDetails.
             if (this.DeviceDiscoveryService.ActiveDevice.AuthorizedPolicies.HasFlag(SecurityPolicies.AccountConsumptionDetails))
             {
                 accountsMenu.Add(new ContextMenuItemModel() { DisplayText = Strings.PospaidAccount_DetailsConsumption, Item = accountInfoModel, ItemCommand = this.ConsumerReportPostpaidAccountCommand });

@@ -178,7 +178,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
                         HandleAsyncCall(async () =>
                             {
                                 var device = DeviceDiscoveryService.ActiveDevice;
-                                // A reload happens only when the Configurations flag is set. Other
+                                // A reload happens only when the VenueAreas flag is set. Other
                                 // configuration changes leave the list as it is.
                                 if (args.ChangedParameters.HasFlag(ConfigurationParameter.VenueAreas))
                                 {

@@ -203,7 +203,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
         {
             var reportOptions = new List<ReportOptionModel>();
             // HasFlag tests a bit in the policy flags. Both consolidated and detailed reports need
-            // ViewAllReports.
+            // AccountsReportsByCashier.
             if (DeviceDiscoveryService.ActiveDevice.AuthorizedPolicies.HasFlag(SecurityPolicies.AccountsReportsByCashier))
                 reportOptions.Add(new ReportOptionModel(typeof(SalesReportByCashierViewModel), Reports.ConsolidatedSalesByCashier, Strings.ReportsConsolidatedSalesByCashierDescription, "Report"));
 
