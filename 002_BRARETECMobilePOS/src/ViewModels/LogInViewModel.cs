@@ -354,7 +354,7 @@ namespace BRARETEC.Mobile.POS.ViewModels
         {
             var selectedIdiom = Convert.ToString(item);
             LocalizationService.SetUICulture(selectedIdiom);
-            Settings.AddOrUpdateValue("BRARETEC.POS.DefaultCulture", selectedIdiom);
+            Settings.AddOrUpdateValue(ThemeManager.PreferenceDefaultCulture, selectedIdiom);
 
             DefaultCulture = LocalizationService.GetCurrentUICultureInfo().NativeName;
             Resources.Strings.Culture = LocalizationService.GetCurrentUICultureInfo();
