@@ -200,13 +200,12 @@ namespace BRARETEC.Mobile.POS.Notifications
         private async Task TryStartHubConnection(Func<int, string, Task> connectionCallback)
         {
             int reTry = 0;
-            var notificationSourceUrl = NotificationsSourceUrlHttps;
             bool secondRound = false;
             while (!m_disconnected)
             {
                 try
                 {
-                    await connectionCallback(reTry, notificationSourceUrl);
+                    await connectionCallback(reTry, NotificationsSourceUrlHttps);
                     break;
                 }
                 catch (Exception ex)
